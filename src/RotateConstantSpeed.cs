@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class RotateConstantSpeed : MonoBehaviour {
+	public enum axis
+	{
+		up,
+		right,
+		forward
+	}
+	public axis rotateAxis = axis.up;
+	public float speed = 1f;
+	// Update is called once per frame
+	void Update () {
+		
+		Vector3 up = Vector3.up;
+		
+		if (rotateAxis == axis.forward) {
+			up = Vector3.forward;
+		} else if (rotateAxis == axis.right) {
+			up = Vector3.right;
+		}
+		
+		// speed is degrees per frame, not per second, so the rate follows the frame rate.
+		transform.RotateAround (transform.position, up, speed);
+	}
+}
