@@ -27,6 +27,7 @@ public class GameCenterLogic : ScriptableObject {
     }
 
     public void Initialize() {
+        Social.localUser.Authenticate(onUserLogin);
     }
 
     /// <summary>
@@ -58,5 +59,6 @@ public class GameCenterLogic : ScriptableObject {
     }
 
     public void reportAchievement(string id, float percent) {
+        Social.ReportProgress(id, percent, (bool success) => Debug.Log("gc: achievement " + id + " reported: " + success));
     }
 }

@@ -261,7 +261,7 @@ public class ScreenSideMenu : MonoBehaviour {
 			}
 			
 			PlayerPrefs.SetInt("MUSIC_EFFECTS", oVal);
-			SoundEffectPlayer.Instance.SetChannelsMuted(oVal == 0);
+			SoundEffectPlayer.Instance.SetChannelsMuted(oVal != 0);
 			
 			
 		}

@@ -1,0 +1,42 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// The rows SocialLogic last loaded from the level board, highest first.
+/// </summary>
+public class LeadboardList : ScriptableObject {
+
+	private static LeadboardList _instance = null;
+
+	/// <summary>
+	/// Created on first access, and every caller shares this one instance.
+	/// </summary>
+	public static LeadboardList Instance {
+		get {
+			if (_instance == null) {
+				_instance = ScriptableObject.CreateInstance(typeof(LeadboardList)) as LeadboardList;
+			}
+			return _instance;
+		}
+	}
+
+	public List<SocialLogicHighscoreItem> items = new List<SocialLogicHighscoreItem>();
+
+	public void Initialize() {
+		items.Clear();
+	}
+
+	/// <summary>
+	/// The first (best) row of another player whose score lies in [min, max], or null. The
+	/// signed-in player's own row is skipped.
+	/// </summary>
+	public SocialLogicHighscoreItem GetFriend(int min, int max) {
+		string self = Social.localUser.id;
+		foreach (SocialLogicHighscoreItem item in items) {
+			if (item.username != self && item.score >= min && item.score <= max) {
+				return item;
+			}
+		}
+		return null;
+	}
+}
