@@ -27,6 +27,7 @@ public static class Commands
 				EngineLoop.Run(seconds);
 				return "";
 			case "click":
+				if (NativeDialog.Answer(arg)) { EngineLoop.Step(); return "answered " + arg; }
 				GameObject go = GameObject.Find(arg);
 				if (go == null) return "no active object named '" + arg + "'";
 				go.SendMessage("OnClick");
@@ -104,6 +105,8 @@ public static class Commands
 		if (logic != null && logic.screenHUD != null && logic.screenHUD.gameObject.activeInHierarchy)
 			sb.Append("clock: ").Append(Mathf.RoundToInt(logic.screenHUD.clock.fillAmount * 100)).AppendLine("%");
 
+		if (NativeDialog.buttons != null)
+			sb.Append("dialog: ").Append(NativeDialog.title).Append(" - ").Append(NativeDialog.message).Append(" [").Append(string.Join(" | ", NativeDialog.buttons)).AppendLine("]");
 		var buttons = new List<string>();
 		foreach (UIButton b in Object.FindObjectsOfType<UIButton>()) if (InView(b.transform)) buttons.Add(b.name);
 		sb.Append("buttons: ").AppendLine(buttons.Count > 0 ? string.Join(" ", buttons) : "(none)");

@@ -22,8 +22,13 @@ public class LeadboardList : ScriptableObject {
 
 	public List<SocialLogicHighscoreItem> items = new List<SocialLogicHighscoreItem>();
 
+	/// <summary>
+	/// Reloads the rows when the player is already signed in; SocialLogic fills them otherwise.
+	/// </summary>
 	public void Initialize() {
-		items.Clear();
+		if (Social.localUser.authenticated) {
+			SocialLogic.Instance.LoadScore();
+		}
 	}
 
 	/// <summary>

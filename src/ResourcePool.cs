@@ -62,13 +62,19 @@ public static class ResourcePool
 	}
 
 	/// <summary>
-	/// Deactivates the copy so the next Fetch of its name can reuse it.
+	/// Deactivates the copy so the next Fetch of its name can reuse it. An object no pool made (a
+	/// scene object) is not the pool's to return and stays as it is.
 	/// </summary>
 	public static void ReturnManually(GameObject item)
 	{
 		if (item == null)
 			return;
-		item.SetActive(false);
+		foreach (List<GameObject> pool in _pools.Values) {
+			if (pool.Contains(item)) {
+				item.SetActive(false);
+				return;
+			}
+		}
 	}
 
 	/// <summary>

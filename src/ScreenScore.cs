@@ -155,7 +155,7 @@ public class ScreenScore : MonoBehaviour, IScreens
 		// Continue is offered only on the first showing after a restart and only if a rewarded
 		// video is ready; the increment right after hides it on later showings until PlayRestart
 		// resets the count.
-		btnContinue.SetActive(logic.numOfReplays == 0 && AdsController.instance.IsLoaded());
+		btnContinue.SetActive(isButtonContinueEnabled = logic.numOfReplays == 0 && AdsController.instance.IsLoaded());
 		logic.numOfReplays++;
 		scoreTop=PlayerPrefs.GetInt("LEVEL_CURRENT", 0);
         
@@ -576,7 +576,7 @@ public class ScreenScore : MonoBehaviour, IScreens
     }
     public void ShowPremiumRecomendation()
     {
-        _panelGetPremium.GetComponentInChildren<UITexture>().color = logic.BGManager.fadeEndColor;
+        _panelGetPremium.GetComponentInChildren<UITexture>(true).color = logic.BGManager.fadeEndColor;
         _panelGetPremium.SetActive(true);
 
     }

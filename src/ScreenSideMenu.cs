@@ -146,6 +146,7 @@ public class ScreenSideMenu : MonoBehaviour {
 
 
         string[] btn = new string[] { ok, cancel };
+		NativeDialog.Show(title, msg, btn, ClearProgress);
 	}
 
 	void ClearProgress(string msg)
