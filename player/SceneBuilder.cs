@@ -482,7 +482,7 @@ public static class SceneBuilder
 		BackgroundLines("Background Home", t, 2);
 		s.btnStart = new UIWidget[] { Button<UIWidget>("btnStart", t, 0, 0, s.ClickStart, 1080, 1920) };
 		s._imgLogo = Sprite("imgLogo", t, 0, 550, 600);
-		Label("txtTitle", s._imgLogo.transform, 0, 0, "WORD ROCKETS");
+		Label("txtTitle", s._imgLogo.transform, 0, 0, "(logo)");
 		var arrow = W<UIWidget>("imgArrow", t, 0, 0, 200, 200);
 		Sprite("arrow", arrow.transform, 0, 0, 200);
 		s.imgArrow = new UIWidget[] { arrow };

@@ -12,7 +12,7 @@ public class BaseService : MonoBehaviour {
 	/// <summary>
 	/// Store page that RateMe opens (a placeholder address).
 	/// </summary>
-	public static string rateUrl = "https://play.google.com/store/apps/details?id=com.example.wordrockets";
+	public static string rateUrl = "https://play.google.com/store/apps/details?id=com.example.game";
 
 	/// <summary>
 	/// Least time in seconds between two interstitials that do not ignore the timer.
