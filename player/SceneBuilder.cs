@@ -262,7 +262,8 @@ public static class SceneBuilder
 		block.levelMax = hitsBefore + Math.Max(1, hits);
 		if (number == 1)
 		{
-			var help = Label("help", go.transform, 0, -700, "Tap to fire the rocket at the letters");
+			// Beside the block, not in it: the fade hears the block's first Show only once its Start ran.
+			var help = Label("help", parent, 0, -700, "Tap to fire the rocket at the letters");
 			var fade = help.gameObject.AddComponent<HelpBlockFade>();
 			fade.block = block;
 			fade.showInNormalmode = true;
