@@ -22,17 +22,6 @@ public class MenuTests
 		EngineLoop.Run (3f);
 	}
 
-	// A launch keeping its PlayerPrefs in the given file, as the start does.
-	static void Launch (string prefsFile, params string[] words)
-	{
-		EngineLoop.Reset ();
-		PlayerPrefs.filePath = prefsFile;
-		Billing.Store.paid = false;
-		Debug.quiet = true;
-		SceneBuilder.Build (words);
-		EngineLoop.Run (4f);
-	}
-
 	[Fact]
 	public void FinishingTheLastLevelShowsCompleteWithMasterModeResetAndLinks ()
 	{
@@ -208,7 +197,7 @@ public class MenuTests
 	{
 		string prefs = Path.Combine (Path.GetTempPath (), "menutests-" + System.Guid.NewGuid () + ".prefs");
 		try {
-			Launch (prefs, "CAT");
+			Scene.Start (() => PlayerPrefs.filePath = prefs, "CAT");
 			Assert.True (Shown ("txtGDPR"));
 			Scene.Do ("click btnGDPRSettings", "click btnAnalyticsOn");
 			Assert.Equal (0, PlayerPrefs.GetInt ("AnalyticsAllowed"));
@@ -225,7 +214,7 @@ public class MenuTests
 			Scene.Do ("click btnPrivacyCloseScore");
 			Assert.False (Shown ("btnConsentOffScore"));
 
-			Launch (prefs, "CAT");
+			Scene.Start (() => PlayerPrefs.filePath = prefs, "CAT");
 			Assert.False (Shown ("txtGDPR"));
 			Assert.Equal (0, PlayerPrefs.GetInt ("GDPRConsent"));
 			Assert.Empty (EngineLoop.exceptions);

@@ -35,7 +35,7 @@ public class PlayTests
 	[Fact]
 	public void LaunchShowsTopScoreAndSkinAndLoadsTheSavedLevel ()
 	{
-		Launch (() => {
+		Scene.Start (() => {
 			PlayerPrefs.SetInt ("SCORE_TOP", 7);
 			PlayerPrefs.SetInt ("rocketSprite", 3);
 			PlayerPrefs.SetInt ("LEVEL_CURRENT", 1);
@@ -240,17 +240,6 @@ public class PlayTests
 	}
 
 	// ---------------------------------------------------------------- helpers
-
-	/// <summary>Scene.Start with saved progress: the prefs are set on the fresh engine before the scene wakes.</summary>
-	static void Launch (Action prefs, params string[] words)
-	{
-		EngineLoop.Reset ();
-		Billing.Store.paid = false;
-		Debug.quiet = true;
-		prefs ();
-		SceneBuilder.Build (words);
-		EngineLoop.Run (4f);
-	}
 
 	/// <summary>The letters still standing, as the start's show prints them.</summary>
 	static string LettersLeft ()

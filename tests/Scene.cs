@@ -15,9 +15,17 @@ public static class Scene
 	/// <summary>A first launch (no saved progress) with these level words, run to the home screen.</summary>
 	public static void Start (params string[] words)
 	{
+		Start (null, words);
+	}
+
+	/// <summary>A launch with saved progress: before sets the prefs on the fresh engine, before the scene wakes.</summary>
+	public static void Start (Action before, params string[] words)
+	{
 		EngineLoop.Reset ();
 		Billing.Store.paid = false;
 		Debug.quiet = true;
+		if (before != null)
+			before ();
 		SceneBuilder.Build (words);
 		EngineLoop.Run (4f);
 	}
