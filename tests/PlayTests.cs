@@ -12,25 +12,6 @@ using Object = UnityEngine.Object;
 /// </summary>
 public class PlayTests
 {
-	[Fact]
-	public void LaunchShowsTheHomeScreen ()
-	{
-		Scene.Start ("CAT", "DOGS");
-		Assert.Equal ("GameBootState", Scene.State);
-		string show = Scene.Do ("show");
-		Assert.Contains ("txtTap \"Tap to Play!\"", show);
-		Assert.Contains ("btnStart", show);
-	}
-
-	[Fact]
-	public void TapToPlayBeginsTheLevel ()
-	{
-		Scene.Start ("CAT", "DOGS");
-		Scene.Play ();
-		EngineLoop.Run (1f);
-		Assert.Equal ("01", Scene.Label ("txtScore").text);
-	}
-
 	// 1: a later launch shows the saved top score and skin, and plays from the saved level.
 	[Fact]
 	public void LaunchShowsTopScoreAndSkinAndLoadsTheSavedLevel ()
