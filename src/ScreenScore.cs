@@ -156,6 +156,7 @@ public class ScreenScore : MonoBehaviour, IScreens
 		// video is ready; the increment right after hides it on later showings until PlayRestart
 		// resets the count.
 		btnContinue.SetActive(isButtonContinueEnabled = logic.numOfReplays == 0 && AdsController.instance.IsLoaded());
+		indexTVIndex = 0;
 		logic.numOfReplays++;
 		scoreTop=PlayerPrefs.GetInt("LEVEL_CURRENT", 0);
         

@@ -71,6 +71,14 @@ public class InputTests
 		Scene.Do ("key Menu", "wait 1", "key DownArrow", "key Return", "wait 1");
 		Assert.Contains ("Thanks for watching!", Scene.Do ("show"));
 		Assert.True (Scene.Until (() => Scene.State == "GamePlayState", 20f));
+
+		// The next game over hides Continue: the selection is back on Restart, and no video runs.
+		Assert.True (Scene.Until (() => Scene.State == "GameOverState", 90f));
+		Scene.Do ("wait 2");
+		Assert.DoesNotContain ("btnContinue", Scene.Do ("show"));
+		Scene.Do ("key Return");
+		Assert.True (Scene.Until (() => Scene.State == "GameRestartState", 5f));
+		Assert.True (Scene.Until (() => Scene.State == "GamePlayState", 20f));
 		Assert.Empty (EngineLoop.exceptions);
 	}
 
