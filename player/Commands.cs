@@ -9,7 +9,7 @@ using Object = UnityEngine.Object;
 
 public static class Commands
 {
-	public const string Help = "commands: wait SECONDS | click NAME | key KEYCODE (Escape = back) | swipe left|right | pause | resume | show | quit";
+	public const string Help = "commands: wait SECONDS | click NAME | key KEYCODE (Escape = back) | swipe left|right | pause | resume | push TEXT | show | quit";
 	public static bool quit;
 
 	const int Cols = 36, Rows = 28;
@@ -49,6 +49,14 @@ public static class Commands
 			case "resume":
 				EngineLoop.SetPaused(false);
 				return "resumed";
+			case "push":
+				// Stands in for the push service, which delivers a message to this object by its name.
+				string text = line.Trim().Substring(parts[0].Length).Trim();
+				if (text.Length == 0) return Help;
+				GameObject receiver = GameObject.Find("App42PushLogic");
+				if (receiver == null) return "no active object named 'App42PushLogic'";
+				receiver.SendMessage("OnGCMLastMessageSuccess", text);
+				return "";
 			case "show":
 				return Show();
 			case "quit":
@@ -104,6 +112,12 @@ public static class Commands
 		foreach (string g in groups) sb.Append(g).Append(": ").AppendLine(string.Join(", ", texts[g]));
 		if (logic != null && logic.screenHUD != null && logic.screenHUD.gameObject.activeInHierarchy)
 			sb.Append("clock: ").Append(Mathf.RoundToInt(logic.screenHUD.clock.fillAmount * 100)).AppendLine("%");
+		// Every source that has played so far: there is no sound device, the engine stand-in records each play.
+		var sounds = new List<string>();
+		foreach (AudioSource a in Object.FindObjectsOfType<AudioSource>())
+			if (a.playCount > 0)
+				sounds.Add(a.name + " " + (a.lastClip != null ? a.lastClip.name : "-") + " x" + a.playCount + (a.mute ? " muted" : "") + (a.isPlaying ? " playing" : ""));
+		if (sounds.Count > 0) sb.Append("sound: ").AppendLine(string.Join(", ", sounds));
 
 		if (NativeDialog.buttons != null)
 			sb.Append("dialog: ").Append(NativeDialog.title).Append(" - ").Append(NativeDialog.message).Append(" [").Append(string.Join(" | ", NativeDialog.buttons)).AppendLine("]");
@@ -111,7 +125,13 @@ public static class Commands
 		foreach (UIButton b in Object.FindObjectsOfType<UIButton>()) if (InView(b.transform)) buttons.Add(b.name);
 		sb.Append("buttons: ").AppendLine(buttons.Count > 0 ? string.Join(" ", buttons) : "(none)");
 
-		if (logic != null && logic.blockActive != null && logic.blockActive.gameObject.activeInHierarchy) Field(sb, logic);
+		if (logic != null && logic.blockActive != null && logic.blockActive.gameObject.activeInHierarchy)
+		{
+			// The rockets' sprites are left out above: the active one's names the chosen skin.
+			var rocket = logic.activeRocket as Rocket;
+			if (rocket != null && rocket.shipActiveSprite != null) sb.Append("rocket: ").AppendLine(rocket.shipActiveSprite.spriteName);
+			Field(sb, logic);
+		}
 		return sb.ToString().TrimEnd();
 	}
 
