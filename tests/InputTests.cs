@@ -143,7 +143,7 @@ public class InputTests
 		Debug.quiet = false;
 		try {
 			push.SendMessage ("OnGCMLastMessageSuccess", (object)null);
-			push.SendMessage ("OnGCMLastMessageSuccess", "New words are in!");
+			Scene.Do ("push New words are in!");
 		} finally {
 			Debug.quiet = true;
 			Console.SetOut (console);
