@@ -27,7 +27,6 @@ namespace UnityEngine
 		internal enum Wait { Frame, Seconds, Fixed, Other }
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;
-		internal string methodName;
 		internal bool done;
 		internal Wait wait;
 		internal int frame, fixedStep;
@@ -51,7 +50,7 @@ namespace UnityEngine
 			if (y is WaitForSeconds ws) { wait = Wait.Seconds; until = Time.timeD + ws.seconds; }
 			else if (y is WaitForFixedUpdate) wait = Wait.Fixed;
 			else if (y is Coroutine co) WaitOn(co);
-			else if (y is IEnumerator ie) WaitOn(owner.Begin(ie, null, true));
+			else if (y is IEnumerator ie) WaitOn(owner.Begin(ie, true));
 			else wait = Wait.Frame;
 		}
 		void WaitOn(Coroutine co)
@@ -97,10 +96,8 @@ namespace UnityEngine
 			if (!gameObject.activeInHierarchy) StopAllCoroutines();
 		}
 
-		public static void print(object message) { Debug.Log(message); }
-
 		// ---- coroutines ----
-		internal Coroutine Begin(IEnumerator routine, string methodName, bool nested = false)
+		internal Coroutine Begin(IEnumerator routine, bool nested = false)
 		{
 			if (routine == null) return null;
 			if (!nested && (gameObject == null || !gameObject.activeInHierarchy))
@@ -108,24 +105,16 @@ namespace UnityEngine
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
 				return null;
 			}
-			var c = new Coroutine { owner = this, routine = routine, methodName = methodName };
+			var c = new Coroutine { owner = this, routine = routine };
 			routines.Add(c);
 			World.coroutines.Add(c);
 			c.Advance();
 			return c;
 		}
-		public Coroutine StartCoroutine(IEnumerator routine) { return Begin(routine, null); }
-		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-		public Coroutine StartCoroutine(string methodName, object value)
-		{
-			object r;
-			if (!Messages.Invoke(this, methodName, value, value != null, out r) || !(r is IEnumerator))
-			{ Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
-			return Begin((IEnumerator)r, methodName);
-		}
+		public Coroutine StartCoroutine(IEnumerator routine) { return Begin(routine); }
 		public void StopCoroutine(IEnumerator routine) { foreach (var c in routines.ToArray()) if (c.routine == routine) c.Stop(); }
-		public void StopCoroutine(Coroutine routine) { if (routine != null && routine.owner == this) routine.Stop(); }
-		public void StopCoroutine(string methodName) { foreach (var c in routines.ToArray()) if (c.methodName == methodName) c.Stop(); }
+		// By name it stops only coroutines started by name; the game starts none that way.
+		public void StopCoroutine(string methodName) { }
 		public void StopAllCoroutines() { foreach (var c in routines.ToArray()) c.Stop(); }
 
 	}

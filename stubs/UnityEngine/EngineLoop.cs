@@ -14,12 +14,11 @@ namespace UnityEngine
 		public static float time { get { return (float)(inFixed ? fixedTimeD : timeD); } }
 		public static float deltaTime { get; internal set; } = frame;
 		public static float fixedDeltaTime { get; set; } = 0.02f;
-		public static float timeScale { get; set; } = 1f;
 		public static int frameCount { get; internal set; }
 		internal static void Reset()
 		{
 			timeD = fixedTimeD = 0; inFixed = false;
-			deltaTime = frame; fixedDeltaTime = 0.02f; timeScale = 1f; frameCount = 0;
+			deltaTime = frame; fixedDeltaTime = 0.02f; frameCount = 0;
 		}
 	}
 
@@ -32,11 +31,11 @@ namespace UnityEngine
 		public static void Step()
 		{
 			Time.frameCount++;
-			float dt = Time.frame * Time.timeScale;
+			float dt = Time.frame;
 			Time.timeD += dt; Time.deltaTime = dt;
 			Input.BeginFrame();
 			RunStarts();
-			while (Time.timeScale > 0 && Time.fixedTimeD + Time.fixedDeltaTime <= Time.timeD + 1e-7)
+			while (Time.fixedTimeD + Time.fixedDeltaTime <= Time.timeD + 1e-7)
 			{
 				Time.fixedTimeD += Time.fixedDeltaTime; Time.inFixed = true; Time.deltaTime = Time.fixedDeltaTime;
 				foreach (var b in World.behaviours.ToArray()) if (b.live && b.started) Messages.Call(b, "FixedUpdate");
@@ -54,7 +53,6 @@ namespace UnityEngine
 				if (c.done || c.frame >= Time.frameCount) continue;
 				if (c.wait == Coroutine.Wait.Frame || c.wait == Coroutine.Wait.Seconds && c.until <= Time.timeD + 1e-5) c.Advance();
 			}
-			foreach (var b in World.behaviours.ToArray()) if (b.live && b.started) Messages.Call(b, "LateUpdate");
 			foreach (var p in World.particles.ToArray()) p.Tick(dt);
 			foreach (var a in World.audio.ToArray()) a.Tick(dt);
 			foreach (var r in World.renderers.ToArray())
@@ -62,7 +60,7 @@ namespace UnityEngine
 				bool v = r.isVisible;
 				if (v == r.wasVisible) continue;
 				r.wasVisible = v;
-				if (r.gameObject.activeInHierarchy) r.gameObject.SendMessage(v ? "OnBecameVisible" : "OnBecameInvisible", SendMessageOptions.DontRequireReceiver);
+				if (!v && r.gameObject.activeInHierarchy) r.gameObject.SendMessage("OnBecameInvisible", SendMessageOptions.DontRequireReceiver);
 			}
 			foreach (var kv in World.pendingDestroy.ToArray())
 				if (kv.Value <= Time.timeD + 1e-6) { World.pendingDestroy.Remove(kv); World.DestroyNow(kv.Key, true); }
@@ -99,7 +97,7 @@ namespace UnityEngine
 			World.audio.Clear(); World.cameras.Clear(); World.fixedSteps = 0;
 			Time.Reset(); Input.Reset(); Resources.Reset(); Social.Reset(); PlayerPrefs.Reset(); RemoteSettings.Reset();
 			Application.Reset(); SceneManagement.SceneManager.Reset(); Physics2D.Reset(); Screen.Reset();
-			AudioListener.volume = 1f; AudioListener.pause = false;
+			AudioListener.volume = 1f;
 			UnityEngine.Random.InitState(UnityEngine.Random.DefaultSeed);
 			exceptions.Clear();
 		}

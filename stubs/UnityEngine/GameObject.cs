@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
+	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
 	public sealed class GameObject : Object
 	{
@@ -15,9 +15,7 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public int layer;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, false) { }
-		public GameObject(string name, params Type[] components) : this(name, false) { foreach (var t in components) AddComponent(t); }
 		internal GameObject(string name, bool building)
 		{
 			this.name = name; this.building = building;
@@ -43,8 +41,6 @@ namespace UnityEngine
 			if (was != activeInHierarchy) World.ActivationChanged(this);
 		}
 
-		public bool CompareTag(string t) { return tag == t; }
-
 		internal void Attach(Component c)
 		{
 			c.m_GameObject = this;
@@ -68,12 +64,6 @@ namespace UnityEngine
 			return null;
 		}
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
-		public Component GetComponent(string type)
-		{
-			foreach (var c in components) if (c.GetType().Name == type && !c.destroyed) return c;
-			return null;
-		}
-		public Component[] GetComponents(Type type) { var l = new List<Component>(); Collect(type, l, false, true); return (Component[])World.ToArray(l, typeof(Component)); }
 		public T[] GetComponents<T>() { var l = new List<Component>(); Collect(typeof(T), l, false, true); return (T[])World.ToArray(l, typeof(T)); }
 
 		void Collect(Type type, List<Component> into, bool children, bool includeInactive)
@@ -82,8 +72,6 @@ namespace UnityEngine
 			else foreach (var c in components) if (type.IsInstanceOfType(c) && !c.destroyed) into.Add(c);
 			if (children) foreach (var ch in m_Transform.children.ToArray()) ch.gameObject.Collect(type, into, true, includeInactive);
 		}
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
-		{ var l = new List<Component>(); Collect(type, l, true, includeInactive); return (Component[])World.ToArray(l, typeof(Component)); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
 		{ var l = new List<Component>(); Collect(typeof(T), l, true, includeInactive); return (T[])World.ToArray(l, typeof(T)); }
 		public Component GetComponentInChildren(Type type, bool includeInactive = false)
@@ -133,24 +121,13 @@ namespace UnityEngine
 		public GameObject gameObject { get { return m_GameObject; } }
 		public Transform transform { get { return m_GameObject?.transform; } }
 		public override string name { get { return m_GameObject != null ? m_GameObject.name : base.name; } set { if (m_GameObject != null) m_GameObject.name = value; else base.name = value; } }
-		public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
 		internal virtual void OnAttach() { }
 
-		public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
 		public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
-		public Component GetComponent(string type) { return m_GameObject.GetComponent(type); }
-		public Component[] GetComponents(Type type) { return m_GameObject.GetComponents(type); }
-		public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
 		public T GetComponentInChildren<T>(bool includeInactive = false) { return m_GameObject.GetComponentInChildren<T>(includeInactive); }
-		public Component GetComponentInChildren(Type t, bool includeInactive = false) { return m_GameObject.GetComponentInChildren(t, includeInactive); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
-		public Component[] GetComponentsInChildren(Type t, bool includeInactive = false) { return m_GameObject.GetComponentsInChildren(t, includeInactive); }
 		public T GetComponentInParent<T>() { return m_GameObject.GetComponentInParent<T>(); }
-		public Component GetComponentInParent(Type t) { return m_GameObject.GetComponentInParent(t); }
-		public bool CompareTag(string t) { return m_GameObject.tag == t; }
 		public void SendMessage(string methodName) { m_GameObject.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { m_GameObject.SendMessage(methodName, value); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { m_GameObject.SendMessage(methodName, value, options); }
-		public void SendMessage(string methodName, SendMessageOptions options) { m_GameObject.SendMessage(methodName, options); }
 	}
 }

@@ -18,7 +18,6 @@ namespace UnityEngine
 		public Object() { id = ++nextId; World.all.Add(this); }
 
 		public virtual string name { get { return m_Name; } set { m_Name = value ?? ""; } }
-		public int GetInstanceID() { return id; }
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 		public override bool Equals(object o) { return o is Object ob ? this == ob : (o == null && !Alive(this)); }
 		public override int GetHashCode() { return id; }
@@ -71,19 +70,7 @@ namespace UnityEngine
 		}
 
 		// ---- instantiating ----
-		public static Object Instantiate(Object original) { return Clone(original, null, false, null); }
-		public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace = false)
-		{ return Clone(original, parent, instantiateInWorldSpace, null); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-		{ return Clone(original, null, false, new KeyValuePair<Vector3, Quaternion>(position, rotation)); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
-		{ return Clone(original, parent, false, new KeyValuePair<Vector3, Quaternion>(position, rotation)); }
-		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
-		public static T Instantiate<T>(T original, Transform parent, bool worldSpace = false) where T : Object { return (T)Instantiate((Object)original, parent, worldSpace); }
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Instantiate((Object)original, position, rotation); }
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Instantiate((Object)original, position, rotation, parent); }
-
-		static Object Clone(Object original, Transform parent, bool worldStays, KeyValuePair<Vector3, Quaternion>? place)
+		public static Object Instantiate(Object original)
 		{
 			if (!Alive(original)) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject src = original as GameObject ?? (original as Component)?.gameObject;
@@ -101,9 +88,6 @@ namespace UnityEngine
 			GameObject root = CloneGO(src, null, map, gos);
 			root.name = src.name + "(Clone)";
 			foreach (var kv in map) if (kv.Key is Component && !(kv.Key is Transform)) CopyFields(kv.Key, kv.Value, map);
-			var t = root.transform;
-			if (parent != null) t.SetParent(parent, worldStays);
-			if (place.HasValue) { t.position = place.Value.Key; t.rotation = place.Value.Value; }
 			foreach (var g in gos) g.building = false;
 			foreach (var g in gos) foreach (var c in g.components.ToArray()) if (c is MonoBehaviour mb) mb.Sync();
 			return map[original];
@@ -182,7 +166,6 @@ namespace UnityEngine
 			so.Wake();
 			return so;
 		}
-		public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
 		internal void Wake() { Messages.Call(this, "Awake"); Messages.Call(this, "OnEnable"); }
 	}
 

@@ -16,7 +16,6 @@ namespace UnityEngine
 		public static void Log(object message) { Write("Log", message); }
 		public static void LogWarning(object message) { Write("Warning", message); }
 		public static void LogError(object message) { Write("Error", message); }
-		public static void LogFormat(string format, params object[] args) { Write("Log", string.Format(format, args)); }
 		public static void LogException(Exception e) { Write("Error", e); }
 	}
 
@@ -66,18 +65,16 @@ namespace UnityEngine
 		static void Set(string key, char type, string v) { values[key] = new KeyValuePair<char, string>(type, v); Save(); }
 		static string Get(string key, char type) { KeyValuePair<char, string> v; return values.TryGetValue(key, out v) && v.Key == type ? v.Value : null; }
 		public static void SetInt(string key, int value) { Set(key, 'i', value.ToString(CultureInfo.InvariantCulture)); }
-		public static void SetFloat(string key, float value) { Set(key, 'f', value.ToString("R", CultureInfo.InvariantCulture)); }
 		public static void SetString(string key, string value) { Set(key, 's', value ?? ""); }
 		public static int GetInt(string key, int defaultValue = 0) { var s = Get(key, 'i'); return s == null ? defaultValue : int.Parse(s, CultureInfo.InvariantCulture); }
-		public static float GetFloat(string key, float defaultValue = 0f) { var s = Get(key, 'f'); return s == null ? defaultValue : float.Parse(s, CultureInfo.InvariantCulture); }
 		public static string GetString(string key, string defaultValue = "") { return Get(key, 's') ?? defaultValue; }
 		public static bool HasKey(string key) { return values.ContainsKey(key); }
 		public static void DeleteKey(string key) { if (values.Remove(key)) Save(); }
 		public static void DeleteAll() { values.Clear(); Save(); }
 	}
 
-	public enum SystemLanguage { Danish = 8, Dutch = 9, English = 10, Finnish = 13, French = 14, German = 15, Norwegian = 27, Spanish = 34, Swedish = 35, Unknown = 42 }
-	public enum NetworkReachability { NotReachable = 0, ReachableViaCarrierDataNetwork = 1, ReachableViaLocalAreaNetwork = 2 }
+	public enum SystemLanguage { English, Swedish }
+	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
 	public static class Application
 	{
@@ -93,7 +90,6 @@ namespace UnityEngine
 		public static void OpenURL(string url) { if (!Debug.quiet) Console.Out.WriteLine("OpenURL: " + url); openedURLs.Add(url); }
 		public static void Quit() { quitRequested = true; }
 		public static void LoadLevel(int index) { SceneManagement.SceneManager.LoadScene(index); }
-		public static int loadedLevel { get { return SceneManagement.SceneManager.GetActiveScene().buildIndex; } }
 		internal static void Reset()
 		{
 			openedURLs.Clear(); quitRequested = false; targetFrameRate = -1; runInBackground = false;
@@ -117,13 +113,6 @@ namespace UnityEngine
 			foreach (var mb in g.GetComponentsInChildren<MonoBehaviour>(true)) { mb.StopAllCoroutines(); mb.live = false; }
 		}
 		public static Object Load(string path) { Object o; return assets.TryGetValue(path, out o) && o ? o : null; }
-		public static Object Load(string path, Type type)
-		{
-			Object o = Load(path);
-			if (o == null || type.IsInstanceOfType(o)) return o;
-			return o is GameObject g && typeof(Component).IsAssignableFrom(type) ? g.GetComponent(type) : null;
-		}
-		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
 		/// <summary>Every object of the type, active or not, scene objects first, then assets.</summary>
 		public static Object[] FindObjectsOfTypeAll(Type type)
 		{
@@ -145,45 +134,27 @@ namespace UnityEngine
 	{
 		public static int GetInt(string key, int defaultValue = 0) { return defaultValue; }
 		public static bool GetBool(string key, bool defaultValue = false) { return defaultValue; }
-		public static float GetFloat(string key, float defaultValue = 0f) { return defaultValue; }
-		public static string GetString(string key, string defaultValue = "") { return defaultValue; }
 		internal static void Reset() { }
 	}
 
-	public class AndroidJavaObject : IDisposable
+	public class AndroidJavaClass : IDisposable
 	{
-		public AndroidJavaObject(string className, params object[] args) { }
-		public void Call(string methodName, params object[] args) { }
-		public T Call<T>(string methodName, params object[] args) { return default(T); }
-		public void CallStatic(string methodName, params object[] args) { }
-		public T CallStatic<T>(string methodName, params object[] args) { return default(T); }
+		public AndroidJavaClass(string className) { }
 		public T GetStatic<T>(string fieldName) { return default(T); }
 		public void Dispose() { }
-	}
-
-	public class AndroidJavaClass : AndroidJavaObject
-	{
-		public AndroidJavaClass(string className) : base(className) { }
 	}
 }
 
 namespace UnityEngine.SceneManagement
 {
-	public struct Scene
-	{
-		public int buildIndex { get; internal set; }
-		public string name { get { return "Scene" + buildIndex; } }
-	}
-
 	public static class SceneManager
 	{
 		/// <summary>Builds scene `index` after a load destroyed what DontDestroyOnLoad did not keep.</summary>
 		public static Action<int> sceneBuilder;
-		static int current, pending = -1;
+		static int pending = -1;
 
-		public static Scene GetActiveScene() { return new Scene { buildIndex = current }; }
 		public static void LoadScene(int sceneBuildIndex) { pending = sceneBuildIndex; }
-		internal static void Reset() { sceneBuilder = null; current = 0; pending = -1; }
+		internal static void Reset() { sceneBuilder = null; pending = -1; }
 
 		// At the end of a frame: destroy the scene (keeping DontDestroyOnLoad roots and assets), then rebuild.
 		internal static void LoadPending()
@@ -194,7 +165,6 @@ namespace UnityEngine.SceneManagement
 				if (!g.destroyed && g.transform.parent == null && !g.keepOnLoad && !g.assetRoot) World.DestroyNow(g, false);
 			World.Compact();
 			World.pendingDestroy.RemoveAll(kv => kv.Key.destroyed);
-			current = index;
 			if (sceneBuilder != null) sceneBuilder(index);
 		}
 	}
