@@ -9,14 +9,14 @@ using UnityEngine;
 public class UIWidget : MonoBehaviour
 {
 	[SerializeField] Color mColor = Color.white;
-	[SerializeField] int mWidth = 100;
-	[SerializeField] int mHeight = 100;
+	[SerializeField] int mWidth;
+	[SerializeField] int mHeight;
 	[SerializeField] int mDepth;
 
 	public Color color { get { return mColor; } set { mColor = value; } }
 	public float alpha { get { return mColor.a; } set { mColor.a = Mathf.Clamp01(value); } }
-	public int width { get { return mWidth; } set { mWidth = Math.Max(2, value); } }
-	public int height { get { return mHeight; } set { mHeight = Math.Max(2, value); } }
+	public int width { get { return mWidth; } set { mWidth = value; } }
+	public int height { get { return mHeight; } set { mHeight = value; } }
 	public int depth { get { return mDepth; } set { mDepth = value; } }
 
 	/// <summary>Evens the size so the centre falls on a pixel. There is no art to take a size from,
@@ -30,7 +30,7 @@ public class UIWidget : MonoBehaviour
 
 public static class NGUIText
 {
-	public enum Alignment { Automatic, Left, Center, Right, Justified }
+	public enum Alignment { Automatic, Left, Center }
 }
 
 public class UILabel : UIWidget
@@ -75,27 +75,23 @@ public static class NGUITools
 /// <summary>A clickable object: the OnClick message (a tap) runs its onClick list.</summary>
 public class UIButton : MonoBehaviour
 {
-	public Color defaultColor = Color.white;
-	public Color hover = new Color(225f / 255f, 200f / 255f, 150f / 255f, 1f);
-	public Color pressed = new Color(183f / 255f, 163f / 255f, 123f / 255f, 1f);
-	public Color disabledColor = Color.grey;
-	public bool isEnabled = true;
+	/// <summary>The state colours; nothing is drawn, so all start white.</summary>
+	public Color defaultColor = Color.white, hover = Color.white, pressed = Color.white, disabledColor = Color.white;
 	public List<EventDelegate> onClick = new List<EventDelegate>();
 
 	void OnClick()
 	{
-		if (isEnabled && enabled) EventDelegate.Execute(onClick);
+		if (enabled) EventDelegate.Execute(onClick);
 	}
 }
 
-/// <summary>Lays its children out in a row or a column, one cell each, in child order.</summary>
+/// <summary>Lays its active children out in a row or a column, one cell each, in child order.</summary>
 public class UIGrid : MonoBehaviour
 {
 	public enum Arrangement { Horizontal, Vertical }
 	public Arrangement arrangement = Arrangement.Horizontal;
-	public float cellWidth = 200f;
-	public float cellHeight = 200f;
-	public bool hideInactive = true;
+	public float cellWidth;
+	public float cellHeight;
 	public bool repositionNow;
 
 	void Start() { Reposition(); }
@@ -112,7 +108,7 @@ public class UIGrid : MonoBehaviour
 		int i = 0;
 		foreach (Transform child in transform)
 		{
-			if (hideInactive && !child.gameObject.activeSelf) continue;
+			if (!child.gameObject.activeSelf) continue;
 			float z = child.localPosition.z;
 			child.localPosition = arrangement == Arrangement.Horizontal
 				? new Vector3(i * cellWidth, 0f, z) : new Vector3(0f, -i * cellHeight, z);
@@ -140,12 +136,6 @@ public class EventDelegate
 			target = (MonoBehaviour)call.Target;
 			methodName = call.Method.Name;
 		}
-	}
-
-	public EventDelegate(MonoBehaviour target, string methodName)
-	{
-		this.target = target;
-		this.methodName = methodName;
 	}
 
 	public void Execute()
