@@ -18,18 +18,11 @@ namespace GoogleMobileAds.Api
 		public static readonly AdSize SmartBanner = new AdSize();
 	}
 
-	public enum AdPosition { Top, Bottom, TopLeft, TopRight, BottomLeft, BottomRight, Center }
+	public enum AdPosition { Bottom }
 
-	public class Reward : EventArgs
-	{
-		public string Type = "reward";
-		public double Amount = 1;
-	}
+	public class Reward : EventArgs { }
 
-	public class AdFailedToLoadEventArgs : EventArgs
-	{
-		public string Message;
-	}
+	public class AdFailedToLoadEventArgs : EventArgs { }
 
 	static class AdEvents
 	{
@@ -52,7 +45,6 @@ namespace GoogleMobileAds.Api
 		public event EventHandler<EventArgs> OnAdLoaded, OnAdOpening, OnAdClosed, OnAdLeavingApplication;
 
 		public InterstitialAd(string adUnitId) { }
-		public bool IsLoaded() { return loaded; }
 		public void LoadAd(AdRequest request) { loaded = true; AdEvents.Raise(ref OnAdLoaded, this, EventArgs.Empty); }
 		public void Show()
 		{
@@ -64,18 +56,17 @@ namespace GoogleMobileAds.Api
 		public void Destroy() { loaded = false; }
 	}
 
-	/// <summary>A banner; shown tells whether it is on screen.</summary>
+	/// <summary>A banner; nothing is drawn, so showing and hiding it change nothing.</summary>
 	public class BannerView
 	{
-		public bool shown;
 		public event EventHandler<EventArgs> OnAdLoaded, OnAdOpening;
 		public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
 
 		public BannerView(string adUnitId, AdSize size, AdPosition position) { }
 		public void LoadAd(AdRequest request) { AdEvents.Raise(ref OnAdLoaded, this, EventArgs.Empty); }
-		public void Show() { shown = true; }
-		public void Hide() { shown = false; }
-		public void Destroy() { shown = false; }
+		public void Show() { }
+		public void Hide() { }
+		public void Destroy() { }
 	}
 
 	/// <summary>The shared rewarded video.</summary>

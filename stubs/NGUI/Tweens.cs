@@ -141,9 +141,9 @@ public class TweenScale : UITweener
 /// fadingLetterIndex counts the letters taken so far.</summary>
 public class TypewriterEffect : MonoBehaviour
 {
-	public float charsPerSecond = 20f;
-	public float holdTime = 1f;
-	public float fadeStepTime = 0.07f;
+	const float charsPerSecond = 20f;
+	const float holdTime = 1f;
+	const float fadeStepTime = 0.07f;
 	public int fadingLetterIndex;
 
 	string mFullText = "";

@@ -8,7 +8,6 @@ namespace UnityEngine
 	public class Rigidbody2D : Component
 	{
 		[NonSerialized] bool sleeping;
-		public bool isKinematic;
 		public void Sleep() { sleeping = true; }
 		public void WakeUp() { sleeping = false; }
 		public bool IsAwake() { return !sleeping; }
@@ -16,7 +15,6 @@ namespace UnityEngine
 
 	public class Collider2D : Behaviour
 	{
-		public bool isTrigger;
 		public Vector2 offset;
 		internal override void OnAttach() { World.colliders.Add(this); }
 		public Rigidbody2D attachedRigidbody { get { return gameObject.GetComponentInParent<Rigidbody2D>(); } }

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum ScreenOrientation { Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5 }
+	public enum ScreenOrientation { Portrait }
 
 	public static class Screen
 	{
@@ -22,34 +22,11 @@ namespace UnityEngine
 		public int systemHeight { get { return Screen.height; } }
 	}
 
-	public class Shader : Object
-	{
-		public static Shader Find(string name) { return new Shader { name = name }; }
-	}
-
-	public class Texture : Object
-	{
-		public int width, height;
-	}
-
-	public class Texture2D : Texture
-	{
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
-	}
-
-	public class Sprite : Object
-	{
-		public Texture2D texture;
-		public Sprite() { }
-		public Sprite(string name) { this.name = name; }
-	}
-
 	public class Material : Object
 	{
-		public Shader shader;
 		public Color color = Color.white;
-		public Material(Shader shader) { this.shader = shader; }
-		public Material(Material source) { shader = source.shader; color = source.color; name = source.name; }
+		public Material() { }
+		public Material(Material source) { color = source.color; name = source.name; }
 	}
 
 	public class Renderer : Component
@@ -63,7 +40,7 @@ namespace UnityEngine
 		public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
 		public Material material
 		{
-			get { return sharedMaterial ?? (sharedMaterial = new Material((Shader)null) { name = "Default-Material" }); }
+			get { return sharedMaterial ?? (sharedMaterial = new Material()); }
 			set { sharedMaterial = value; }
 		}
 
@@ -89,7 +66,7 @@ namespace UnityEngine
 	{
 		public bool orthographic = true;
 		public float orthographicSize = 5f;
-		public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
+		public Color backgroundColor;
 		[SerializeField] float m_Aspect = -1f;
 		internal override void OnAttach() { World.cameras.Add(this); }
 		public float aspect { get { return m_Aspect > 0 ? m_Aspect : (float)Screen.width / Screen.height; } set { m_Aspect = value; } }
@@ -109,19 +86,17 @@ namespace UnityEngine
 	[Serializable]
 	public struct MinMaxCurve
 	{
-		public float constantMin, constantMax;
-		public MinMaxCurve(float constant) { constantMin = constantMax = constant; }
-		public float constant { get { return constantMax; } set { constantMin = constantMax = value; } }
+		public float constantMin;
+		public MinMaxCurve(float constant) { constantMin = constant; }
 		public static implicit operator MinMaxCurve(float constant) { return new MinMaxCurve(constant); }
 	}
 
-	// Play emits a burst (burstCount particles) and plays for `duration`; particles live `startLifetime`.
+	// Play emits a burst of `burst` particles and plays for `duration` seconds; particles live `lifetime` seconds.
 	public class ParticleSystem : Component
 	{
-		public float duration = 1f;
-		public bool loop;
-		public MinMaxCurve startLifetime = 1f, startSize = 1f, startSpeed = 5f;
-		public int burstCount = 10;
+		const float duration = 1f, lifetime = 1f;
+		const int burst = 10;
+		public MinMaxCurve startSize, startSpeed;
 		[NonSerialized] bool playing, emitting;
 		[NonSerialized] float elapsed;
 		[NonSerialized] readonly List<float> left = new List<float>();
@@ -133,9 +108,6 @@ namespace UnityEngine
 			internal MainModule(ParticleSystem ps) { this.ps = ps; }
 			public MinMaxCurve startSize { get { return ps.startSize; } set { ps.startSize = value; } }
 			public MinMaxCurve startSpeed { get { return ps.startSpeed; } set { ps.startSpeed = value; } }
-			public MinMaxCurve startLifetime { get { return ps.startLifetime; } set { ps.startLifetime = value; } }
-			public float duration { get { return ps.duration; } set { ps.duration = value; } }
-			public bool loop { get { return ps.loop; } set { ps.loop = value; } }
 		}
 		public MainModule main { get { return new MainModule(this); } }
 		public bool isPlaying { get { return playing; } }
@@ -149,12 +121,12 @@ namespace UnityEngine
 			{
 				if (p.playing) continue;
 				p.playing = p.emitting = true; p.elapsed = 0f;
-				p.Emit(p.burstCount);
+				p.Emit(burst);
 			}
 		}
 		public void Stop(bool withChildren = true) { foreach (var p in Targets(withChildren)) p.playing = p.emitting = false; }
 		public void Clear(bool withChildren = true) { foreach (var p in Targets(withChildren)) p.left.Clear(); }
-		public void Emit(int count) { for (int i = 0; i < count; i++) left.Add(Math.Max(0.001f, startLifetime.constantMax)); }
+		void Emit(int count) { for (int i = 0; i < count; i++) left.Add(lifetime); }
 
 		internal void Tick(float dt)
 		{
@@ -163,11 +135,7 @@ namespace UnityEngine
 			for (int i = left.Count - 1; i >= 0; i--) if ((left[i] -= dt) <= 0f) left.RemoveAt(i);
 			if (!playing) return;
 			elapsed += dt;
-			if (emitting && elapsed >= duration)
-			{
-				if (loop) { elapsed -= duration; Emit(burstCount); }
-				else emitting = false;
-			}
+			if (emitting && elapsed >= duration) emitting = false;
 			if (!emitting && left.Count == 0) playing = false;
 		}
 	}
@@ -181,7 +149,6 @@ namespace UnityEngine
 		/// <summary>Open Begin* groups (Begin adds one, End takes one away).</summary>
 		public static int depth;
 		public static void BeginHorizontal(params GUILayoutOption[] options) { depth++; }
-		public static void BeginHorizontal(GUIStyle style, params GUILayoutOption[] options) { depth++; }
 		public static void EndHorizontal() { depth--; }
 		public static void BeginVertical(params GUILayoutOption[] options) { depth++; }
 		public static void BeginVertical(GUIStyle style, params GUILayoutOption[] options) { depth++; }

@@ -8,7 +8,6 @@ namespace UnityEngine.SocialPlatforms
 {
 	public interface IUserProfile
 	{
-		string userName { get; }
 		string id { get; }
 	}
 
@@ -21,11 +20,8 @@ namespace UnityEngine.SocialPlatforms
 
 	public interface IScore
 	{
-		string leaderboardID { get; set; }
 		long value { get; set; }
-		string formattedValue { get; }
 		string userID { get; }
-		int rank { get; }
 	}
 }
 
@@ -48,11 +44,8 @@ namespace UnityEngine
 
 		class Score : IScore
 		{
-			public string leaderboardID { get; set; }
 			public long value { get; set; }
-			public string formattedValue { get { return value.ToString(); } }
 			public string userID { get; set; }
-			public int rank { get; set; }
 		}
 
 		static LocalUser user = new LocalUser { userName = "Player" };
@@ -73,7 +66,7 @@ namespace UnityEngine
 		{
 			var b = Board(board);
 			var row = b.Find(s => s.userID == name);
-			if (row == null) b.Add(new Score { leaderboardID = board, userID = name, value = score });
+			if (row == null) b.Add(new Score { userID = name, value = score });
 			else if (!keepBest || score > row.value) row.value = score;
 		}
 
@@ -87,7 +80,7 @@ namespace UnityEngine
 			if (callback != null) callback(user.authenticated);
 		}
 
-		/// <summary>Every row of the board, highest first, ranked from 1; the user id is the player's name.</summary>
+		/// <summary>Every row of the board, highest first; the user id is the player's name.</summary>
 		public static void LoadScores(string board, Action<IScore[]> callback)
 		{
 			var rows = new List<Score>(Board(board));
@@ -100,7 +93,7 @@ namespace UnityEngine
 			}
 			var result = new IScore[sorted.Count];
 			for (int i = 0; i < sorted.Count; i++)
-				result[i] = new Score { leaderboardID = board, userID = sorted[i].userID, value = sorted[i].value, rank = i + 1 };
+				result[i] = new Score { userID = sorted[i].userID, value = sorted[i].value };
 			if (callback != null) callback(result);
 		}
 

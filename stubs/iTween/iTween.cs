@@ -6,20 +6,20 @@ using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
-	public enum EaseType { linear, easeInQuad, easeOutQuad, easeInOutQuad, easeInCubic, easeOutCubic, easeInOutCubic, easeInSine, easeOutSine, easeInOutSine, easeInExpo, easeOutExpo, easeInOutExpo }
+	// The easings the game passes by name; none given is linear.
+	enum EaseType { linear, easeInQuad, easeInOutQuad, easeInOutCubic }
 
-	public string type;
-	public string tweenName;
-	public float time, delay;
-	public EaseType easeType = EaseType.easeOutExpo;
+	string type;
+	string tweenName;
+	float time, delay;
+	EaseType easeType;
 	bool isLocal, begun, done;
 	float elapsed;
 	Vector3 from, to;
-	bool hasX, hasY, hasZ;
+	bool hasX, hasY;
 	float fromValue, toValue;
-	GameObject updateTarget, completeTarget;
+	GameObject completeTarget;
 	string onUpdate, onComplete;
-	object completeParams;
 
 	public static Hashtable Hash(params object[] args)
 	{
@@ -37,6 +37,7 @@ public class iTween : MonoBehaviour
 		foreach (iTween t in target.GetComponents<iTween>()) if (t.tweenName == name) t.Stop();
 	}
 
+	// A number boxed as int or float; a missing one is 0.
 	static float Number(object o) { return Convert.ToSingle(o, System.Globalization.CultureInfo.InvariantCulture); }
 
 	static void Launch(GameObject target, string type, Hashtable args)
@@ -46,19 +47,14 @@ public class iTween : MonoBehaviour
 		iTween t = target.AddComponent<iTween>();
 		t.type = type;
 		t.tweenName = args["name"] as string;
-		t.time = args.ContainsKey("time") ? Number(args["time"]) : 1f;
-		t.delay = args.ContainsKey("delay") ? Number(args["delay"]) : 0f;
+		t.time = Number(args["time"]);
+		t.delay = Number(args["delay"]);
 		t.isLocal = args.ContainsKey("islocal") && (bool)args["islocal"];
 		object ease = args["easetype"];
-		if (ease is EaseType) t.easeType = (EaseType)ease;
-		else if (ease != null) Enum.TryParse(ease.ToString(), true, out t.easeType);
-		string key = type == "move" ? "position" : "scale";
-		object goal = args[key];
-		if (goal is Transform) goal = type == "move" ? (t.isLocal ? ((Transform)goal).localPosition : ((Transform)goal).position) : ((Transform)goal).localScale;
-		if (goal is Vector3) { t.to = (Vector3)goal; t.hasX = t.hasY = t.hasZ = true; }
+		if (ease != null) Enum.TryParse(ease.ToString(), true, out t.easeType);
+		if (args["scale"] is Vector3) { t.to = (Vector3)args["scale"]; t.hasX = t.hasY = true; }
 		if (args.ContainsKey("x")) { t.to.x = Number(args["x"]); t.hasX = true; }
 		if (args.ContainsKey("y")) { t.to.y = Number(args["y"]); t.hasY = true; }
-		if (args.ContainsKey("z")) { t.to.z = Number(args["z"]); t.hasZ = true; }
 		if (type == "value")
 		{
 			t.fromValue = Number(args["from"]);
@@ -66,8 +62,6 @@ public class iTween : MonoBehaviour
 		}
 		t.onUpdate = args["onupdate"] as string;
 		t.onComplete = args["oncomplete"] as string;
-		t.completeParams = args["oncompleteparams"];
-		t.updateTarget = (args["onupdatetarget"] as GameObject) ?? target;
 		t.completeTarget = (args["oncompletetarget"] as GameObject) ?? target;
 		if (t.time <= 0f && t.delay <= 0f) t.Step(0f);
 	}
@@ -91,10 +85,7 @@ public class iTween : MonoBehaviour
 		if (f < 1f) return;
 		Stop();
 		if (!string.IsNullOrEmpty(onComplete) && completeTarget != null)
-		{
-			if (completeParams != null) completeTarget.SendMessage(onComplete, completeParams, SendMessageOptions.DontRequireReceiver);
-			else completeTarget.SendMessage(onComplete, SendMessageOptions.DontRequireReceiver);
-		}
+			completeTarget.SendMessage(onComplete, SendMessageOptions.DontRequireReceiver);
 	}
 
 	Vector3 Current
@@ -110,7 +101,7 @@ public class iTween : MonoBehaviour
 		from = Current;
 		if (!hasX) to.x = from.x;
 		if (!hasY) to.y = from.y;
-		if (!hasZ) to.z = from.z;
+		if (type == "move") to.z = from.z;
 	}
 
 	void Apply(float e)
@@ -118,11 +109,11 @@ public class iTween : MonoBehaviour
 		if (type == "value")
 		{
 			float v = fromValue + (toValue - fromValue) * e;
-			if (!string.IsNullOrEmpty(onUpdate) && updateTarget != null) updateTarget.SendMessage(onUpdate, v, SendMessageOptions.DontRequireReceiver);
+			if (!string.IsNullOrEmpty(onUpdate)) gameObject.SendMessage(onUpdate, v, SendMessageOptions.DontRequireReceiver);
 			return;
 		}
 		Current = from + (to - from) * e;
-		if (!string.IsNullOrEmpty(onUpdate) && updateTarget != null) updateTarget.SendMessage(onUpdate, SendMessageOptions.DontRequireReceiver);
+		if (!string.IsNullOrEmpty(onUpdate)) gameObject.SendMessage(onUpdate, SendMessageOptions.DontRequireReceiver);
 	}
 
 	static float Ease(EaseType type, float t)
@@ -131,17 +122,8 @@ public class iTween : MonoBehaviour
 		switch (type)
 		{
 			case EaseType.easeInQuad: return t * t;
-			case EaseType.easeOutQuad: return t * (2f - t);
 			case EaseType.easeInOutQuad: return t < 0.5f ? 2f * t * t : 1f - 2f * (1f - t) * (1f - t);
-			case EaseType.easeInCubic: return t * t * t;
-			case EaseType.easeOutCubic: return 1f - (1f - t) * (1f - t) * (1f - t);
 			case EaseType.easeInOutCubic: return t < 0.5f ? 4f * t * t * t : 1f - 4f * (1f - t) * (1f - t) * (1f - t);
-			case EaseType.easeInSine: return 1f - Mathf.Cos(t * Mathf.PI / 2f);
-			case EaseType.easeOutSine: return Mathf.Sin(t * Mathf.PI / 2f);
-			case EaseType.easeInOutSine: return (1f - Mathf.Cos(t * Mathf.PI)) / 2f;
-			case EaseType.easeInExpo: return t <= 0f ? 0f : Mathf.Pow(2f, 10f * (t - 1f));
-			case EaseType.easeOutExpo: return 1f - Mathf.Pow(2f, -10f * t);
-			case EaseType.easeInOutExpo: return t < 0.5f ? Mathf.Pow(2f, 20f * t - 10f) / 2f : 1f - Mathf.Pow(2f, -20f * t + 10f) / 2f;
 			default: return t;
 		}
 	}
