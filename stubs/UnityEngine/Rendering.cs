@@ -1,5 +1,5 @@
 // Part of the UnityEngine stand-in (not the engine): renderers (visibility against the main
-// orthographic camera), camera, screen, materials/sprites/textures, particle systems, and the
+// orthographic camera), camera, screen, materials, particle systems, and the
 // immediate-mode GUI and gizmos (no drawing happens: no-ops).
 using System;
 using System.Collections.Generic;
