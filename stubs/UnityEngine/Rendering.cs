@@ -65,7 +65,7 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public bool orthographic = true;
-		public float orthographicSize = 5f;
+		public float orthographicSize;
 		public Color backgroundColor;
 		[SerializeField] float m_Aspect = -1f;
 		internal override void OnAttach() { World.cameras.Add(this); }
