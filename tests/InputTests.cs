@@ -170,7 +170,6 @@ public class InputTests
 		spinner.rotateAxis = RotateConstantSpeed.axis.forward;
 		spinner.speed = 3f;
 		var label = new GameObject ("centred").AddComponent<UILabel> ();
-		label.alignment = NGUIText.Alignment.Left;
 		label.gameObject.AddComponent<ForceUILabelCenter> ();
 		for (int i = 0; i < 10; i++) EngineLoop.Step ();
 		Assert.Equal (30f, spinner.transform.eulerAngles.z, 3);

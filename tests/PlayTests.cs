@@ -97,7 +97,7 @@ public class PlayTests
 		Rocket[] parts = logic.rocketList.Cast<Rocket> ().Where (r => r.isChild).ToArray ();
 		Assert.Equal (2, parts.Length);
 		Assert.All (parts, p => Assert.True (p.isReleased && Vector3.Distance (p.transform.position, from) < 0.05f));
-		Assert.True (Vector3.Dot (parts[0].transform.right, parts[1].transform.right) < -0.99f);
+		Assert.True ((parts[0].transform.right + parts[1].transform.right).magnitude < 0.14f);   // opposite ways
 
 		Assert.True (Scene.Until (() => logic.rocketList.All (r => r.isFinished), 3f));
 		Assert.True (Scene.Until (() => logic.rocketList.All (r => !r.isFinished && !r.isReleased), 2f));

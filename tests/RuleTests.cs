@@ -282,7 +282,7 @@ public class RuleTests
 
 	static GameObject[] Copies (string name)
 	{
-		return Resources.FindObjectsOfTypeAll<ClusterExplosion> ().Select (e => e.gameObject).Where (g => g.name == name + "(Clone)").ToArray ();
+		return Resources.FindObjectsOfTypeAll (typeof (ClusterExplosion)).Select (e => ((Component)e).gameObject).Where (g => g.name == name + "(Clone)").ToArray ();
 	}
 
 	[Fact]

@@ -30,7 +30,7 @@ public class UIWidget : MonoBehaviour
 
 public static class NGUIText
 {
-	public enum Alignment { Automatic, Left, Center }
+	public enum Alignment { Automatic, Center }
 }
 
 public class UILabel : UIWidget

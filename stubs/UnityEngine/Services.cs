@@ -126,7 +126,6 @@ namespace UnityEngine
 			scene.AddRange(rest);
 			return (Object[])World.ToArray(scene, type);
 		}
-		public static T[] FindObjectsOfTypeAll<T>() where T : Object { return (T[])FindObjectsOfTypeAll(typeof(T)); }
 		internal static void Reset() { assets.Clear(); }
 	}
 
