@@ -123,7 +123,7 @@ public class BackgroundManagerScript : MonoBehaviour
       // The first texture's colour drives the fade for all textures, the camera and the plate; an
       // empty list throws.
       Color currentColor = backgroundTextures [0].color;
-      // Exact float equality; the snaps below are what make this comparison eventually true.
+      // Exact float equality; the last step and the snaps below make this comparison true.
       if (currentColor.r == fadeEndColor.r && currentColor.g == fadeEndColor.g && currentColor.b == fadeEndColor.b)
       {
         fadeColor = false;
@@ -134,13 +134,13 @@ public class BackgroundManagerScript : MonoBehaviour
         float red;
         if (currentColor.r < fadeEndColor.r)
         {
-          // Moves each channel a fixed step per second toward the target, so it can overshoot and
-          // then swing back on the next frame.
-          red = fadeSpeed * Time.deltaTime;
+          // Moves each channel a fixed step per second toward the target, the last step only as
+          // far as the target.
+          red = Mathf.Clamp(fadeSpeed * Time.deltaTime, 0f, fadeEndColor.r - currentColor.r);
         }
         else if (currentColor.r > fadeEndColor.r)
         {
-          red = -fadeSpeed * Time.deltaTime;
+          red = Mathf.Clamp(-fadeSpeed * Time.deltaTime, fadeEndColor.r - currentColor.r, 0f);
         }
         else
         {
@@ -149,11 +149,11 @@ public class BackgroundManagerScript : MonoBehaviour
         float green;
         if (currentColor.g < fadeEndColor.g)
         {
-          green = fadeSpeed * Time.deltaTime;
+          green = Mathf.Clamp(fadeSpeed * Time.deltaTime, 0f, fadeEndColor.g - currentColor.g);
         }
         else if (currentColor.g > fadeEndColor.g)
         {
-          green = -fadeSpeed * Time.deltaTime;
+          green = Mathf.Clamp(-fadeSpeed * Time.deltaTime, fadeEndColor.g - currentColor.g, 0f);
         }
         else
         {
@@ -162,11 +162,11 @@ public class BackgroundManagerScript : MonoBehaviour
         float blue;
         if (currentColor.b < fadeEndColor.b)
         {
-          blue = fadeSpeed * Time.deltaTime;
+          blue = Mathf.Clamp(fadeSpeed * Time.deltaTime, 0f, fadeEndColor.b - currentColor.b);
         }
         else if (currentColor.b > fadeEndColor.b)
         {
-          blue = -fadeSpeed * Time.deltaTime;
+          blue = Mathf.Clamp(-fadeSpeed * Time.deltaTime, fadeEndColor.b - currentColor.b, 0f);
         }
         else
         {

@@ -616,7 +616,7 @@ public class BlocksCreator : MonoBehaviour {
 				instantiatedItem = ResourcePool.Fetch("Cluster " + pSize, spawnPosition, Quaternion.identity, pBlock.transform);
 			}
 			// Only the first piece of each spawn point is snapped to whole units with Z set to 0.
-			// The extra parts fetched below keep their raw positions.
+			// The extra parts fetched below keep their positions unrounded.
 			Vector3 pos 				= instantiatedItem.transform.localPosition;
 			pos.x						= Mathf.Round(pos.x);
 			pos.y						= Mathf.Round(pos.y);
@@ -632,6 +632,10 @@ public class BlocksCreator : MonoBehaviour {
 			{
 				pDelay += logic.clusterDelay;
 				spawnPosition   = items[i].clusterPosition1;
+				if(Display.displays[0].systemHeight >= 2430 &  Display.displays[0].systemHeight <= 2440 && Display.displays[0].systemWidth >= 1120 &  Display.displays[0].systemWidth <= 1140)
+				{
+					spawnPosition = iPhoneXPlacementFix(spawnPosition);
+				}
 				instantiatedItem 			= ResourcePool.Fetch("Cluster " + pSize, spawnPosition, Quaternion.identity, pBlock.transform);
 				cluster 					= instantiatedItem.GetComponent<Cluster>();
 				cluster.Boot(pDelay, cType, pSize, depthCounter++);
@@ -642,6 +646,10 @@ public class BlocksCreator : MonoBehaviour {
 			{
 				pDelay += logic.clusterDelay;
 				spawnPosition   = items[i].clusterPosition2;
+				if(Display.displays[0].systemHeight >= 2430 &  Display.displays[0].systemHeight <= 2440 && Display.displays[0].systemWidth >= 1120 &  Display.displays[0].systemWidth <= 1140)
+				{
+					spawnPosition = iPhoneXPlacementFix(spawnPosition);
+				}
 				instantiatedItem 			= ResourcePool.Fetch("Cluster " + pSize, spawnPosition, Quaternion.identity, pBlock.transform);
 				cluster 					= instantiatedItem.GetComponent<Cluster>();
 				cluster.Boot(pDelay, cType, pSize, depthCounter++);

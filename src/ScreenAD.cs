@@ -171,7 +171,7 @@ public class ScreenAD : MonoBehaviour, IScreens  {
             adOffline.FadeOut(0);
             adOffline.gameObject.SetActive(false);
 		}
-		outTransition = true;
+		outTransition = false;
 		gameObject.SetActive(false);
 		displayIndex = 0;
 	}

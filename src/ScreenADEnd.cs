@@ -67,7 +67,7 @@ public class ScreenADEnd : MonoBehaviour, IScreens  {
             TweenAlpha.Begin(gameObject, 0f, 0f, 0f);
 		}
 		
-		outTransition = true;
+		outTransition = false;
 		gameObject.SetActive(false);
 	}
 	

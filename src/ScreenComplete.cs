@@ -252,6 +252,11 @@ public class ScreenComplete : MonoBehaviour, IScreens {
 	/// Passing true to ResetGame starts master mode. The TV Tap action also leads here.
 	/// </summary>
 	public void Mastermode() {
+		if(clickBlock)
+			return;
+		
+		clickBlock = true;
+		
 		SoundEffectPlayer.Instance.PlayWithCooldown(0.03f, PrefabAudioManager.Instance.click, SoundEffectChannels.Game, 0.2f);
 		logic.ResetGame(true);
 	}

@@ -117,7 +117,7 @@ public class ScreenMaster : MonoBehaviour, IScreens
 		{
 			this.gameObject.GetComponent<UIPanel>().alpha = 0f;
 		}
-		outTransition = true;
+		outTransition = false;
 		this.gameObject.SetActive(false);
 	}
 	public void Hide()

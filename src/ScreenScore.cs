@@ -89,10 +89,16 @@ public class ScreenScore : MonoBehaviour, IScreens
 		btnMenuOverlay.gameObject.SetActive(false);
 
 		// Both handlers run on every language change, so the feedback line is re-picked in the new
-		// language; they are added here and never removed in this class.
+		// language; they are added here and removed in OnDestroy.
 		I2.Loc.LocalizationManager.OnLocalizeEvent += SetFeedback;
 
 		I2.Loc.LocalizationManager.OnLocalizeEvent += UpdateTexts;
+	}
+
+	void OnDestroy()
+	{
+		I2.Loc.LocalizationManager.OnLocalizeEvent -= SetFeedback;
+		I2.Loc.LocalizationManager.OnLocalizeEvent -= UpdateTexts;
 	}
 
 	void SetFeedback()
@@ -165,8 +171,10 @@ public class ScreenScore : MonoBehaviour, IScreens
         // writes 4; the label below adds one back to show a 1-based number.
         if (logic.currentLevel > scoreTop)
         {
+            // That stored value stands for the level above it, so reaching that level again is no
+            // new record; with nothing stored yet, any level past the first is one.
+            hasBeatScore = logic.currentLevel - 1 > PlayerPrefs.GetInt("LEVEL_CURRENT", -1);
             scoreTop = logic.currentLevel;
-			hasBeatScore=true;
             Debug.Log("SAVE "+(logic.currentLevel-1));
             PlayerPrefs.SetInt ("LEVEL_CURRENT", logic.currentLevel-1);
         }
@@ -271,6 +279,7 @@ public class ScreenScore : MonoBehaviour, IScreens
 		}
 
 		_screenIndex = 0;outTransition = false;
+		gameObject.GetComponent<AndroidBack>().OnTrigger-=OnAndroidBackTrigger;
 		gameObject.SetActive(false);
 	}
 
