@@ -78,7 +78,9 @@ public class MenuTests
 		Assert.Equal ("GameOverState", Scene.State);
 		Assert.True (Shown ("txtScore \"Level 1\""));
 
-		Scene.Do ("click btnMasterMode", "wait 1", "click btnMasterSwap", "click btnMasterClose", "wait 5");
+		Scene.Do ("click btnMasterMode", "wait 1");
+		Assert.False (master.OutTransition ());                        // open again after a hide
+		Scene.Do ("click btnMasterSwap", "click btnMasterClose", "wait 5");
 		Assert.Equal (1, PlayerPrefs.GetInt ("MASTERMODE"));
 		Assert.False (master.IsActive ());
 		Assert.Equal ("GameBootState", Scene.State);

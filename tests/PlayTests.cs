@@ -53,6 +53,15 @@ public class PlayTests
 		Assert.True (Vector3.Distance (before, rocket.transform.position) > 0.1f);
 		Assert.True (logic.screenHUD.clock.fillAmount < clock);
 		Assert.Empty (EngineLoop.exceptions);
+
+		// On the screen that takes the placement fix, a plain double target's second part takes it too.
+		Scene.Start (() => { Screen.width = 1125; Screen.height = 2436; }, "CA");
+		var point = Scene.Logic.blockList[0].GetComponentsInChildren<ClusterSpawnPoint> (true)[0];
+		point.type = ClusterSpawnPoint.ClusterType.DoubleNormal;
+		Scene.Play ();
+		Vector3 second = Object.FindObjectOfType<BlocksCreator> ().iPhoneXPlacementFix (point.clusterPosition1);
+		Assert.True (Vector3.Distance (Scene.Logic.clusterList[1].transform.position, second) < 0.003f);
+		Assert.Empty (EngineLoop.exceptions);
 	}
 
 	// 3: a hit takes the letter and explodes it; a miss flies off; either way the next rocket comes.
@@ -126,6 +135,7 @@ public class PlayTests
 
 		Assert.Equal ("02", Scene.Label ("txtScore").text);
 		Assert.True (Letters ("DOGS"));
+		Assert.False (Object.FindObjectOfType<BackgroundManagerScript> ().fadeColor);   // the colour fade has ended
 		Assert.Empty (EngineLoop.exceptions);
 	}
 
@@ -150,6 +160,13 @@ public class PlayTests
 		show = ScoreScreen ();
 		Assert.Contains ("txtScore \"Level 2\"", show);
 		Assert.Contains ("txtInfoNewBest \"New best!\"", show);
+
+		Scene.Do ("click btnRestart");                      // back to level 1, then level 2 once more
+		Scene.Until (() => Scene.State == "GamePlayState", 10f);
+		Scene.ClearLevel ();
+		show = ScoreScreen ();
+		Assert.Contains ("txtScore \"Level 2\"", show);
+		Assert.DoesNotContain ("New best!", show);
 		Assert.Empty (EngineLoop.exceptions);
 	}
 
