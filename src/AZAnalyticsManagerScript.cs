@@ -54,13 +54,13 @@ public class AZAnalyticsManagerScript : MonoBehaviour {
 
   public void SendLevelFailedEvent ()
   {
-    int iCounter = 0;
+    int targetsLeft = 0;
 
     // Counts clusters not yet hit; the count is not sent anywhere.
     for (int i = 0; i < gameLogic.clusterList.Count; i++)
     {
       if (!gameLogic.clusterList [i].isHit) {
-        iCounter++;
+        targetsLeft++;
       }
     }
   }

@@ -68,8 +68,8 @@ public class Background : MonoBehaviour {
     
     
     // The line starts with its renderer off; Backgrounds later finds these items and picks one.
-    BackgroundItem item1 = line.vectorObject.gameObject.AddComponent<BackgroundItem>();
-    item1.SetLine(line);
+    BackgroundItem backgroundItem = line.vectorObject.gameObject.AddComponent<BackgroundItem>();
+    backgroundItem.SetLine(line);
     
     // Must come last: the placeholder positions are read above while the object is still active.
     NGUITools.SetActive(gameObject, false);

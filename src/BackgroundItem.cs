@@ -37,9 +37,9 @@ public class BackgroundItem : MonoBehaviour {
   
   void setAlpha (float a) {
     // Reads the colour of the first segment and applies it with the new alpha to the whole line.
-    Color tmpColor = line.GetColor(0);
-    tmpColor.a  = a;
-    line.SetColor(tmpColor);
+    Color color = line.GetColor(0);
+    color.a  = a;
+    line.SetColor(color);
     line.Draw();
   }
   

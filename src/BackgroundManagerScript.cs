@@ -188,23 +188,23 @@ public class BackgroundManagerScript : MonoBehaviour
           newColor = new Color(newColor.r, newColor.g, fadeEndColor.b, newColor.a);
         }
 
-        for (int iLoop1 = 0; iLoop1 < backgroundTextures.Count; iLoop1++)
+        for (int i = 0; i < backgroundTextures.Count; i++)
         {
           // Each texture takes the colour of the first but keeps its own alpha.
-          Color newColor2 = new Color((currentColor.r + red), (currentColor.g + green), (currentColor.b + blue),backgroundTextures[iLoop1].color.a);
-          if (newColor2.r == currentColor.r && newColor2.r != fadeEndColor.r)
+          Color textureColor = new Color((currentColor.r + red), (currentColor.g + green), (currentColor.b + blue),backgroundTextures[i].color.a);
+          if (textureColor.r == currentColor.r && textureColor.r != fadeEndColor.r)
           {
-            newColor2 = new Color(fadeEndColor.r, newColor2.g, newColor2.b,newColor2.a);
+            textureColor = new Color(fadeEndColor.r, textureColor.g, textureColor.b,textureColor.a);
           }
-          if (newColor2.g == currentColor.g && newColor2.g != fadeEndColor.g)
+          if (textureColor.g == currentColor.g && textureColor.g != fadeEndColor.g)
           {
-            newColor2 = new Color(newColor2.r, fadeEndColor.g, newColor2.b, newColor2.a);
+            textureColor = new Color(textureColor.r, fadeEndColor.g, textureColor.b, textureColor.a);
           }
-          if (newColor2.b == currentColor.b && newColor2.b != fadeEndColor.b)
+          if (textureColor.b == currentColor.b && textureColor.b != fadeEndColor.b)
           {
-            newColor2 = new Color(newColor2.r, newColor2.g, fadeEndColor.b, newColor2.a);
+            textureColor = new Color(textureColor.r, textureColor.g, fadeEndColor.b, textureColor.a);
           }
-          backgroundTextures [iLoop1].color = newColor2;
+          backgroundTextures [i].color = textureColor;
         }
 
         // The camera gets alpha 0 and the plate keeps its current alpha.
@@ -220,61 +220,61 @@ public class BackgroundManagerScript : MonoBehaviour
   public void setBGColor ()
   {
     // Cycles every 45 levels, three levels per colour: level 50 gives 5, which is colour2.
-    int num = GL.currentLevel % 45;
+    int levelInCycle = GL.currentLevel % 45;
     Color32 c32;  
-    if (num < 3)
+    if (levelInCycle < 3)
     {
       c32 = color1;
     }
-    else if (num < 6)
+    else if (levelInCycle < 6)
     {
       c32 = color2;
     }
-    else if (num < 9)
+    else if (levelInCycle < 9)
     {
       c32 = color3;
     }
-    else if (num < 12)
+    else if (levelInCycle < 12)
     {
       c32 = color4;
     }
-    else if (num < 15)
+    else if (levelInCycle < 15)
     {
       c32 = color5;
     }
-    else if (num < 18)
+    else if (levelInCycle < 18)
     {
       c32 = color6;
     }
-    else if (num < 21)
+    else if (levelInCycle < 21)
     {
       c32 = color7;
     }
-    else if (num < 24)
+    else if (levelInCycle < 24)
     {
       c32 = color8;
     }
-    else if (num < 27)
+    else if (levelInCycle < 27)
     {
       c32 = color9;
     }
-    else if (num < 30)
+    else if (levelInCycle < 30)
     {
       c32 = color10;
     }
-    else if (num < 33)
+    else if (levelInCycle < 33)
     {
       c32 = color11;
     }
-    else if (num < 36)
+    else if (levelInCycle < 36)
     {
       c32 = color12;
     }
-    else if (num < 39)
+    else if (levelInCycle < 39)
     {
       c32 = color13;
     }
-    else if (num < 42)
+    else if (levelInCycle < 42)
     {
       c32 = color14;
     }

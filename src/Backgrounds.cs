@@ -13,20 +13,16 @@ public class Backgrounds : MonoBehaviour {
   }
   
   public BackgroundItem GetBackground() {
-    bool not_found = false;
-    
-    BackgroundItem tmpItem;
+    bool found = false;
     
     // Retries random picks until a free item turns up; if every item is used, or none exist, this
     // never returns.
-    while(!not_found) {
-      int tmpIndex= UnityEngine.Random.Range(0,lines.Length);
-      bool tmpBool = used[tmpIndex];
+    while(!found) {
+      int index= UnityEngine.Random.Range(0,lines.Length);
       
-      if(!tmpBool){
-        used[tmpIndex]=true;
-        tmpItem = lines[tmpIndex];
-        return tmpItem;
+      if(!used[index]){
+        used[index]=true;
+        return lines[index];
       }
     }
     

@@ -12,15 +12,15 @@ public class RotateConstantSpeed : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		
-		Vector3 up = Vector3.up;
+		Vector3 axisVector = Vector3.up;
 		
 		if (rotateAxis == axis.forward) {
-			up = Vector3.forward;
+			axisVector = Vector3.forward;
 		} else if (rotateAxis == axis.right) {
-			up = Vector3.right;
+			axisVector = Vector3.right;
 		}
 		
 		// speed is degrees per frame, not per second, so the rate follows the frame rate.
-		transform.RotateAround (transform.position, up, speed);
+		transform.RotateAround (transform.position, axisVector, speed);
 	}
 }

@@ -138,9 +138,9 @@ public class ScreenAD : MonoBehaviour, IScreens  {
         if (offlineTimer != null)
         {
             offlineTimer.Update();
-            int tt = (int)Mathf.Ceil(offlineTimer.time);
-            tt = countdownSec - tt;
-            txtCounter.text = "" + tt;
+            int seconds = (int)Mathf.Ceil(offlineTimer.time);
+            seconds = countdownSec - seconds;
+            txtCounter.text = "" + seconds;
             if (offlineTimer.isComplete)
             {
                 offlineTimer = null;

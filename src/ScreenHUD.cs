@@ -116,14 +116,14 @@ public class ScreenHUD : MonoBehaviour, IScreens {
 	}
 	
 	public void UpdateHits() {
-		string toSet = (logic.currentLevel + 1).ToString();
+		string levelText = (logic.currentLevel + 1).ToString();
 
 		// Levels below 10 get a leading zero: level 7 shows as "07", while 12 stays "12".
 		if (logic.currentLevel + 1 < 10) {
-			toSet = "0" + toSet;
+			levelText = "0" + levelText;
 		}
 
-		txtScore.text = toSet;
+		txtScore.text = levelText;
 	}
 
 	
