@@ -68,9 +68,7 @@ public class BlocksCreator : MonoBehaviour {
 		logic.rocketList = new List<IRocket>();
 		
 		Vector3 spawnPosition 	= pBlock.path[0] + pBlock.transform.up * 2;
-		float rSpeed 			= 1;
-		rSpeed = pBlock.speedOffset;
-		float rocketSpeed 		= pBlock.Distance * logic.rocketMoveSpeedDefault * rSpeed;
+		float rocketSpeed 		= pBlock.Distance * logic.rocketMoveSpeedDefault * pBlock.speedOffset;
 		float rocketSize 		= 1;
 		float rotationSpeed 	= 1;
 		rotationSpeed 			= pBlock.rotationSpeed;
@@ -84,7 +82,7 @@ public class BlocksCreator : MonoBehaviour {
 			if(items[i].type == ClusterSpawnPoint.ClusterType.DoubleNormal || items[i].type == ClusterSpawnPoint.ClusterType.DoubleRotate ||
 			   items[i].type == ClusterSpawnPoint.ClusterType.TrippleNormal || items[i].type == ClusterSpawnPoint.ClusterType.TrippleRotate)
 			{
-				string doublePrefabString = items[i].type == ClusterSpawnPoint.ClusterType.DoubleNormal || items[i].type == ClusterSpawnPoint.ClusterType.DoubleRotate 
+				string multiplePrefabString = items[i].type == ClusterSpawnPoint.ClusterType.DoubleNormal || items[i].type == ClusterSpawnPoint.ClusterType.DoubleRotate 
 					? "Rocket Double" 
 						: "Rocket Tripple";
 				
@@ -92,8 +90,8 @@ public class BlocksCreator : MonoBehaviour {
 					? 2 
 						: 3;
 				
-				GameObject newRocket22 = ResourcePool.Fetch(doublePrefabString, spawnPosition, Quaternion.identity, pBlock.transform);
-				rocket = newRocket22.GetComponent<RocketMultiple>();
+				GameObject newMultipleRocket = ResourcePool.Fetch(multiplePrefabString, spawnPosition, Quaternion.identity, pBlock.transform);
+				rocket = newMultipleRocket.GetComponent<RocketMultiple>();
 				for(int ii = 0; ii < noOfParts; ii ++)
 				{
 					GameObject newRocket = ResourcePool.Fetch("Rocket", spawnPosition, Quaternion.identity, pBlock.transform);
@@ -119,7 +117,7 @@ public class BlocksCreator : MonoBehaviour {
 			else if(items[i].type == ClusterSpawnPoint.ClusterType.TextClusterDoubleNormal || items[i].type == ClusterSpawnPoint.ClusterType.TextClusterDoubleRotate ||
 			   items[i].type == ClusterSpawnPoint.ClusterType.TextClusterTrippleNormal || items[i].type == ClusterSpawnPoint.ClusterType.TextClusterTrippleRotate)
 			{
-				string doublePrefabString = items[i].type == ClusterSpawnPoint.ClusterType.TextClusterDoubleNormal || items[i].type == ClusterSpawnPoint.ClusterType.TextClusterDoubleRotate 
+				string multiplePrefabString = items[i].type == ClusterSpawnPoint.ClusterType.TextClusterDoubleNormal || items[i].type == ClusterSpawnPoint.ClusterType.TextClusterDoubleRotate 
 					? "Rocket Double" 
 						: "Rocket Tripple";
 
@@ -127,8 +125,8 @@ public class BlocksCreator : MonoBehaviour {
 					? 2 
 						: 3;
 
-				GameObject newRocket22 = ResourcePool.Fetch(doublePrefabString, spawnPosition, Quaternion.identity, pBlock.transform);
-				rocket = newRocket22.GetComponent<RocketMultiple>();
+				GameObject newMultipleRocket = ResourcePool.Fetch(multiplePrefabString, spawnPosition, Quaternion.identity, pBlock.transform);
+				rocket = newMultipleRocket.GetComponent<RocketMultiple>();
 				for(int ii = 0; ii < noOfParts; ii ++)
 				{
 					GameObject newRocket = ResourcePool.Fetch("Rocket", spawnPosition, Quaternion.identity, pBlock.transform);
@@ -366,11 +364,9 @@ public class BlocksCreator : MonoBehaviour {
 		
 		// Every rocket starts at the first path point, moved 2 units along the block's up axis.
 		Vector3 spawnPosition 	= pBlock.path[0] + pBlock.transform.up * 2;
-		float rSpeed 			= 1;
-		rSpeed = pBlock.speedOffset;
 		// Speed scales with path length. For example, a Distance of 10, a default speed of 0.5 and
 		// a speedOffset of 1.2 give 6.
-		float rocketSpeed 		= pBlock.Distance * logic.rocketMoveSpeedDefault * rSpeed;
+		float rocketSpeed 		= pBlock.Distance * logic.rocketMoveSpeedDefault * pBlock.speedOffset;
 		float rocketSize 		= 1;
 		float rotationSpeed 	= 1;
 		rotationSpeed 			= pBlock.rotationSpeed;
@@ -390,7 +386,7 @@ public class BlocksCreator : MonoBehaviour {
 			if(items[i].type == ClusterSpawnPoint.ClusterType.DoubleNormal || items[i].type == ClusterSpawnPoint.ClusterType.DoubleRotate ||
 			   items[i].type == ClusterSpawnPoint.ClusterType.TrippleNormal || items[i].type == ClusterSpawnPoint.ClusterType.TrippleRotate)
 			{
-				string doublePrefabString = items[i].type == ClusterSpawnPoint.ClusterType.DoubleNormal || items[i].type == ClusterSpawnPoint.ClusterType.DoubleRotate 
+				string multiplePrefabString = items[i].type == ClusterSpawnPoint.ClusterType.DoubleNormal || items[i].type == ClusterSpawnPoint.ClusterType.DoubleRotate 
 					? "Rocket Double" 
 						: "Rocket Tripple";
 				
@@ -398,8 +394,8 @@ public class BlocksCreator : MonoBehaviour {
 					? 2 
 						: 3;
 				
-				GameObject newRocket22 = ResourcePool.Fetch(doublePrefabString, spawnPosition, Quaternion.identity, pBlock.transform);
-				rocket = newRocket22.GetComponent<RocketMultiple>();
+				GameObject newMultipleRocket = ResourcePool.Fetch(multiplePrefabString, spawnPosition, Quaternion.identity, pBlock.transform);
+				rocket = newMultipleRocket.GetComponent<RocketMultiple>();
 				for(int ii = 0; ii < noOfParts; ii ++)
 				{
 					GameObject newRocket = ResourcePool.Fetch("Rocket", spawnPosition, Quaternion.identity, pBlock.transform);
@@ -426,7 +422,7 @@ public class BlocksCreator : MonoBehaviour {
 			else if(items[i].type == ClusterSpawnPoint.ClusterType.TextClusterDoubleNormal || items[i].type == ClusterSpawnPoint.ClusterType.TextClusterDoubleRotate ||
 			   items[i].type == ClusterSpawnPoint.ClusterType.TextClusterTrippleNormal || items[i].type == ClusterSpawnPoint.ClusterType.TextClusterTrippleRotate)
 			{
-				string doublePrefabString = items[i].type == ClusterSpawnPoint.ClusterType.TextClusterDoubleNormal || items[i].type == ClusterSpawnPoint.ClusterType.TextClusterDoubleRotate 
+				string multiplePrefabString = items[i].type == ClusterSpawnPoint.ClusterType.TextClusterDoubleNormal || items[i].type == ClusterSpawnPoint.ClusterType.TextClusterDoubleRotate 
 					? "Rocket Double" 
 						: "Rocket Tripple";
 
@@ -434,8 +430,8 @@ public class BlocksCreator : MonoBehaviour {
 					? 2 
 						: 3;
 
-				GameObject newRocket22 = ResourcePool.Fetch(doublePrefabString, spawnPosition, Quaternion.identity, pBlock.transform);
-				rocket = newRocket22.GetComponent<RocketMultiple>();
+				GameObject newMultipleRocket = ResourcePool.Fetch(multiplePrefabString, spawnPosition, Quaternion.identity, pBlock.transform);
+				rocket = newMultipleRocket.GetComponent<RocketMultiple>();
 				for(int ii = 0; ii < noOfParts; ii ++)
 				{
 					GameObject newRocket = ResourcePool.Fetch("Rocket", spawnPosition, Quaternion.identity, pBlock.transform);
@@ -728,8 +724,7 @@ public class BlocksCreator : MonoBehaviour {
 			items[i].Refresh(false);
 			pDelay += logic.clusterDelay;
 			ClusterSpawnPoint.ClusterType cType = items[i].type;
-			Vector3 spawnPosition 				= items[i].clusterPosition;
-			items[i].truePosition  = spawnPosition;
+			items[i].truePosition  = items[i].clusterPosition;
 		}
 	}
 
@@ -742,7 +737,7 @@ public class BlocksCreator : MonoBehaviour {
 
 	}
 	// to allow sorting in list
-	private int _testSort(ClusterSpawnPoint pItem1, ClusterSpawnPoint pItem2)
+	private int CompareByProgressFrom(ClusterSpawnPoint pItem1, ClusterSpawnPoint pItem2)
 	{
 		// This orders spawn points by progressFrom, ascending.
 		return pItem1.progressFrom.CompareTo(pItem2.progressFrom);

@@ -52,11 +52,9 @@ public class ClusterExplosion : MonoBehaviour
 		for (int i = 0; i < particles.Length; i++)
 		{
 			ParticleSystem child = particles[i];
-			float pSize = sizes[i] * explosionSize;
 			var main = child.main;
-			main.startSize = pSize;
-			float pSpeed = speeds[i] * explosionSize;
-			main.startSpeed = pSpeed;
+			main.startSize = sizes[i] * explosionSize;
+			main.startSpeed = speeds[i] * explosionSize;
 		}
 		particle.Play();
 		isRunning = true;

@@ -41,9 +41,7 @@ public class ClusterPositionSaverScript : MonoBehaviour
 
 			ClusterSpawnPoint.ClusterType cType = clusters[i].type;
 
-			Vector3 savedPos = clusters[i].clusterPosition;
-
-			clusters[i].truePosition = savedPos;
+			clusters[i].truePosition = clusters[i].clusterPosition;
 			clusters[i].truePosition1 = clusters[i].clusterPosition1;
 			clusters[i].truePosition2 = clusters[i].clusterPosition2;
 		}

@@ -143,8 +143,7 @@ public class LevelBlock : MonoBehaviour
     /// IndexOutOfRangeException, and a second token that is not an integer throws FormatException.
     /// </summary>
     public int nameNumber() {
-        int nameBegin = int.Parse(gameObject.name.Split(' ')[1]);
-        return nameBegin;
+        return int.Parse(gameObject.name.Split(' ')[1]);
     }
 
     public float Distance
@@ -448,11 +447,11 @@ public class LevelBlock : MonoBehaviour
             yield return null;
         }
 
-        SocialLogicHighscoreItem friendName = LeadboardList.Instance.GetFriend(logic.blockActive.levelMin, logic.blockActive.levelMax);
+        SocialLogicHighscoreItem friend = LeadboardList.Instance.GetFriend(logic.blockActive.levelMin, logic.blockActive.levelMax);
 
-        if (friendName != null)
+        if (friend != null)
         {
-            friendNameDisplay.Show(friendName);
+            friendNameDisplay.Show(friend);
         }
 
         yield break;
@@ -752,7 +751,7 @@ public class LevelBlock : MonoBehaviour
     {
         string word = string.Empty + cluster0Text + cluster1Text + cluster2Text + cluster3Text + cluster4Text + cluster5Text + cluster6Text;
 
-        if (word.ToString() == string.Empty)
+        if (word == string.Empty)
         {
             return "NO WORD";
         }
