@@ -225,7 +225,7 @@ public class ScreenComplete : MonoBehaviour, IScreens {
 		string url= string.Empty;
 
         url = "https://play.google.com/store/apps/developer?id=Example+Studio";
-		if (url.ToString() != string.Empty.ToString()){
+		if (url != string.Empty){
 			Application.OpenURL(url);
 		}
 	}

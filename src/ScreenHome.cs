@@ -69,8 +69,8 @@ public class ScreenHome : MonoBehaviour, IScreens {
 
 		retinaProUtil.sharedInstance.refreshAllWidgetsPixelPerfect(gameObject);
 
-		ResolutionLocker t =  FindObjectOfType(typeof(ResolutionLocker)) as ResolutionLocker;
-		t.Refresh();
+		ResolutionLocker resolutionLocker =  FindObjectOfType(typeof(ResolutionLocker)) as ResolutionLocker;
+		resolutionLocker.Refresh();
 	}
 
 	void Awake(){
@@ -157,8 +157,6 @@ public class ScreenHome : MonoBehaviour, IScreens {
 			_imgArrow.GetComponentInChildren<UISprite>().spriteName = "g_home-arrow-"+masterIndex;
 		}
 
-
-		int scoreCurrent = PlayerPrefs.GetInt("LEVEL_CURRENT",0);
 
 		int scoreTop=0;
 		if (PlayerPrefs.GetInt("MASTERMODE",0) == 0) {

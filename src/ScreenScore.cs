@@ -300,12 +300,12 @@ public class ScreenScore : MonoBehaviour, IScreens
 		// Detached at once so the back button cannot reset the game during the fade.
 		gameObject.GetComponent<AndroidBack>().OnTrigger-=OnAndroidBackTrigger;
 
-		float s = 0.4f;
-		_txtInfo.FadeOut(s, 0f);
-		_txtInfoNewBest.FadeOut(s, 0f);
-		_txtScore.FadeOut(s, 0f);
+		float fadeTime = 0.4f;
+		_txtInfo.FadeOut(fadeTime, 0f);
+		_txtInfoNewBest.FadeOut(fadeTime, 0f);
+		_txtScore.FadeOut(fadeTime, 0f);
 		// Waits 0.1 s past the 0.4 s fades so they finish before the object is deactivated.
-		yield return new WaitForSeconds(s + 0.1f);
+		yield return new WaitForSeconds(fadeTime + 0.1f);
 
 		if (!GameSettings.Instance.GameAdContinue)
 		{
@@ -579,7 +579,7 @@ public class ScreenScore : MonoBehaviour, IScreens
 		Debug.Log("Should open a webpage");
 		string url = string.Empty;
         url = "https://play.google.com/store/apps/developer?id=Midavik.com";
-        if (url.ToString() != string.Empty.ToString())
+        if (url != string.Empty)
         {
 			Application.OpenURL(url);
 		}
@@ -734,9 +734,6 @@ public class ScreenScore : MonoBehaviour, IScreens
 
     void UpdateTVSelected()
     {
-        Vector3 normalScale = Vector3.one;
-        Vector3 selectedScale = new Vector3(1.2f, 1.2f, 1.2f);
-
         Debug.Log("UpdateTVSelected: "+indexTVIndex);
     }
 #region

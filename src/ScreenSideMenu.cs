@@ -149,12 +149,12 @@ public class ScreenSideMenu : MonoBehaviour {
 		NativeDialog.Show(title, msg, btn, ClearProgress);
 	}
 
-	void ClearProgress(string msg)
+	void ClearProgress(string buttonLabel)
 	{
-		Debug.Log("click: "+msg);
+		Debug.Log("click: "+buttonLabel);
 		// The choice is compared with the translated OK label, so it must match the current
 		// language's text.
-		if(msg==I2.Loc.LocalizationManager.GetTermTranslation("reset_btn_ok"))
+		if(buttonLabel==I2.Loc.LocalizationManager.GetTermTranslation("reset_btn_ok"))
 		{
 			// Erases all saved keys, including level, language, sound and ad-removal flags.
 			PlayerPrefs.DeleteAll();
@@ -173,8 +173,7 @@ public class ScreenSideMenu : MonoBehaviour {
 		StartCoroutine(ReleaseClick());
 		SoundEffectPlayer.Instance.PlayWithCooldown(.03f, PrefabAudioManager.Instance.click, SoundEffectChannels.Game, .2f);
 		
-		string setLanguage = "English";
-		UpdateLanguage(setLanguage);
+		UpdateLanguage("English");
 	}
 	
 	public void ClickLanguageSE()
@@ -186,8 +185,7 @@ public class ScreenSideMenu : MonoBehaviour {
 		StartCoroutine(ReleaseClick());
 		SoundEffectPlayer.Instance.PlayWithCooldown(.03f, PrefabAudioManager.Instance.click, SoundEffectChannels.Game, .2f);
 		
-		string setLanguage = "Swedish";
-		UpdateLanguage(setLanguage);
+		UpdateLanguage("Swedish");
 	}
 	void UpdateLanguage(string setLanguage = null)
 	{
@@ -282,8 +280,8 @@ public class ScreenSideMenu : MonoBehaviour {
 			clickBlock = true;
 			StartCoroutine(ReleaseClick());
 
-			MusicBackgroundSwap logic = FindObjectOfType(typeof(MusicBackgroundSwap)) as MusicBackgroundSwap;
-			logic.Swap();
+			MusicBackgroundSwap musicSwap = FindObjectOfType(typeof(MusicBackgroundSwap)) as MusicBackgroundSwap;
+			musicSwap.Swap();
 		}
 		
 		bool isSelected = PlayerPrefs.GetInt("MUSIC_SOUND", 0) == 0;
