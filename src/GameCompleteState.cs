@@ -16,10 +16,10 @@ public class GameCompleteState : GameBaseState {
         );
 
         //gameObject with lots of signal connections, can't pool solution with resourcepool
-        CompleteExplosion[] temp = Resources.FindObjectsOfTypeAll(typeof(CompleteExplosion)) as CompleteExplosion[];
+        CompleteExplosion[] explosions = Resources.FindObjectsOfTypeAll(typeof(CompleteExplosion)) as CompleteExplosion[];
         // FindObjectsOfTypeAll also finds inactive objects. At least one CompleteExplosion must be
         // loaded, or the indexing throws.
-        temp[0].explode();
+        explosions[0].explode();
 
         logic.ShowComplete();
 		        

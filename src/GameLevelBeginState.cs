@@ -120,7 +120,7 @@ public class GameLevelBeginState : GameBaseState {
         while (run == true)
         {
             List<LevelBlock> validBlocks = new List<LevelBlock>();
-            int debug = 0;
+            int blockIndex = 0;
             if (GameSettings.Instance.IsDebugMode && logic.rocketDebugLevel > 0)
             {
                 foreach (var block in logic.blockList)
@@ -133,11 +133,11 @@ public class GameLevelBeginState : GameBaseState {
             } else
             {
                 foreach (var block in logic.blockList) {
-                    if (debug == logic.currentLevel)
+                    if (blockIndex == logic.currentLevel)
                     {
                         validBlocks.Add(block);
                     }
-                    debug++;
+                    blockIndex++;
                 }
             }
             //Select a block from valids.

@@ -19,10 +19,8 @@ public class GameLevelEndState : GameBaseState {
 		    logic.blockActive.Hide();
         }
 
-        ScreenHUD screenHUD = logic.screenHUD;
-		
 	    // HUD input is blocked while the level ends.
-	    screenHUD.BlockClick(true);
+	    logic.screenHUD.BlockClick(true);
     }
 
 	public override void Update() 

@@ -80,7 +80,7 @@ public class GameLevelUpState : GameBaseState {
 
 
         //Vanish & Parameters
-        float levelwordWidth = (float)levelWordText.width;
+        float levelwordWidth = levelWordText.width;
         // For a width of 600 and a 5-letter word this gives 100, so index 2 sits at x = -300 + 200
         // = -100.
         float alphabetWidthEstimation = levelwordWidth / (logic.blockActive.getLevelWord().Length + 1);

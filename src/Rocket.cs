@@ -167,7 +167,7 @@ public class Rocket : MonoBehaviour, IRocket
 		if (PlayerPrefs.GetInt ("MASTERMODE") == 0) {
 			
 			int index = PlayerPrefs.GetInt ("rocketSprite");
-			if (posFormat.ToString() == "double-" || posFormat.ToString() == "tripple-") {
+			if (posFormat == "double-" || posFormat == "tripple-") {
 				if (index == 1 || index == 2 || index == 5) {
 					index = 0;
 				}
