@@ -1,12 +1,12 @@
-// The start's scene: what Unity would load from the game's scene and prefab assets, which the first
-// commit does not have. Builds every object the scripts look up or hold in fields, registers the
+// The start's scene: what Unity would load from the game's scene and prefab assets, which are not
+// in this repository. Builds every object the scripts look up or hold in fields, registers the
 // prefabs ResourcePool warms, and rebuilds the scene on a reload. Art and sound are blank.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Object = UnityEngine.Object;
-using CT = ClusterSpawnPoint.ClusterType;
+using ClusterType = ClusterSpawnPoint.ClusterType;
 
 public static class SceneBuilder
 {
@@ -33,7 +33,7 @@ public static class SceneBuilder
 		return go;
 	}
 
-	static T W<T>(string name, Transform parent, float x, float y, int w, int h) where T : UIWidget
+	static T Widget<T>(string name, Transform parent, float x, float y, int w, int h) where T : UIWidget
 	{
 		var wd = Go(name, parent, x, y).AddComponent<T>();
 		wd.width = w; wd.height = h;
@@ -42,25 +42,25 @@ public static class SceneBuilder
 
 	static UILabel Label(string name, Transform parent, float x, float y, string text, int w = 600)
 	{
-		var l = W<UILabel>(name, parent, x, y, w, 80);
+		var l = Widget<UILabel>(name, parent, x, y, w, 80);
 		l.text = text;
 		return l;
 	}
 
 	static UISprite Sprite(string name, Transform parent, float x = 0, float y = 0, int size = 100)
 	{
-		return W<UISprite>(name, parent, x, y, size, size);
+		return Widget<UISprite>(name, parent, x, y, size, size);
 	}
 
 	static UITexture Texture(string name, Transform parent, int w = 1080, int h = 1920)
 	{
-		return W<UITexture>(name, parent, 0, 0, w, h);
+		return Widget<UITexture>(name, parent, 0, 0, w, h);
 	}
 
 	// A widget the player can click by its name: its UIButton's onClick runs the screen's method.
 	static T Button<T>(string name, Transform parent, float x, float y, EventDelegate.Callback click, int w = 200, int h = 120) where T : UIWidget
 	{
-		var wd = W<T>(name, parent, x, y, w, h);
+		var wd = Widget<T>(name, parent, x, y, w, h);
 		EventDelegate.Add(wd.gameObject.AddComponent<UIButton>().onClick, click);
 		return wd;
 	}
@@ -190,7 +190,7 @@ public static class SceneBuilder
 	}
 
 	// ---------------------------------------------------------------- levels
-	public class Piece { public string text; public CT type; }
+	public class Piece { public string text; public ClusterType type; }
 
 	// "RO[CK]ET": R, O, CK (one target of two letters), E, T. "RO(CK)ET": CK are two targets hit by
 	// one double rocket that fans out. At most seven pieces.
@@ -210,15 +210,15 @@ public static class SceneBuilder
 				for (int g = 0; g < group.Length && pieces.Count < MaxSpawnPoints; g += 3)
 				{
 					string part = group.Substring(g, Math.Min(3, group.Length - g));
-					CT type = part.Length == 1 ? CT.TextCluster
-						: c == '[' ? (part.Length == 2 ? CT.TextCluster2Letters : CT.TextCluster3Letters)
-						: (part.Length == 2 ? CT.TextClusterDoubleNormal : CT.TextClusterTrippleNormal);
+					ClusterType type = part.Length == 1 ? ClusterType.TextCluster
+						: c == '[' ? (part.Length == 2 ? ClusterType.TextCluster2Letters : ClusterType.TextCluster3Letters)
+						: (part.Length == 2 ? ClusterType.TextClusterDoubleNormal : ClusterType.TextClusterTrippleNormal);
 					pieces.Add(new Piece { text = part, type = type });
 				}
 				i = end;
 			}
 			else if (!char.IsWhiteSpace(c) && c != ']' && c != ')')
-				pieces.Add(new Piece { text = c.ToString(), type = CT.TextCluster });
+				pieces.Add(new Piece { text = c.ToString(), type = ClusterType.TextCluster });
 		}
 		return pieces;
 	}
@@ -254,9 +254,9 @@ public static class SceneBuilder
 			point.progressTo = point.progressFrom + 0.01f;
 			point.distanceFrom = 0.2f;
 			point.distanceTo = 0.24f;
-			if (p.type == CT.TextCluster2Letters) { point.letter1Xoff = -30; point.letter2Xoff = 30; }
-			if (p.type == CT.TextCluster3Letters) { point.letter1Xoff = -60; point.letter3Xoff = 60; }
-			hits += p.type == CT.TextClusterDoubleNormal || p.type == CT.TextClusterTrippleNormal ? p.text.Length : 1;
+			if (p.type == ClusterType.TextCluster2Letters) { point.letter1Xoff = -30; point.letter2Xoff = 30; }
+			if (p.type == ClusterType.TextCluster3Letters) { point.letter1Xoff = -60; point.letter3Xoff = 60; }
+			hits += p.type == ClusterType.TextClusterDoubleNormal || p.type == ClusterType.TextClusterTrippleNormal ? p.text.Length : 1;
 		}
 		block.levelMin = hitsBefore + 1;
 		block.levelMax = hitsBefore + Math.Max(1, hits);
@@ -484,10 +484,10 @@ public static class SceneBuilder
 		s.btnStart = new UIWidget[] { Button<UIWidget>("btnStart", t, 0, 0, s.ClickStart, 1080, 1920) };
 		s._imgLogo = Sprite("imgLogo", t, 0, 550, 600);
 		Label("txtTitle", s._imgLogo.transform, 0, 0, "(logo)");
-		var arrow = W<UIWidget>("imgArrow", t, 0, 0, 200, 200);
+		var arrow = Widget<UIWidget>("imgArrow", t, 0, 0, 200, 200);
 		Sprite("arrow", arrow.transform, 0, 0, 200);
 		s.imgArrow = new UIWidget[] { arrow };
-		var top = W<UI2DSprite>("imgScoreTop", t, 0, -450, 300, 120);
+		var top = Widget<UI2DSprite>("imgScoreTop", t, 0, -450, 300, 120);
 		s.imgScoreTop = new UI2DSprite[] { top };
 		s.txtScoreTop = new UIWidget[] { Label("txtScoreTop", top.transform, 0, 0, "0", 300) };
 		s.txtTap = new UIWidget[] { Label("txtTap", t, 0, -650, "") };
@@ -530,7 +530,7 @@ public static class SceneBuilder
 		var s = go.GetComponent<ScreenScore>();
 		s.widgetDefault = Go("widgetDefault", go.transform);
 		var t = s.widgetDefault.transform;
-		s.startBg = new GameObject[] { W<UIWidget>("startBg", t, 0, 0, 1080, 1920).gameObject };
+		s.startBg = new GameObject[] { Widget<UIWidget>("startBg", t, 0, 0, 1080, 1920).gameObject };
 		s.txtScore = new UILabel[] { Label("txtScore", t, 0, 600, "0") };
 		s.txtInfo = new UILabel[] { Label("txtInfo", t, 0, 450, "", 900) };
 		s.txtInfoNewBest = new UILabel[] { Label("txtInfoNewBest", t, 0, 350, "New best!") };
@@ -580,7 +580,7 @@ public static class SceneBuilder
 		s.txtLoading = Label("txtLoading", go.transform, 0, 0, "Loading...");
 		s.txtCounter = Label("txtCounter", go.transform, 0, -200, "");
 		s.btnClose = Btn("btnCloseAd", go.transform, 400, 820, s.CloseAds);
-		s.adOffline = W<UIWidget>("adOffline", go.transform, 0, 300, 900, 600);
+		s.adOffline = Widget<UIWidget>("adOffline", go.transform, 0, 300, 900, 600);
 		Label("txtAdOffline", s.adOffline.transform, 0, 0, "Our other games");
 		s.grid = Grid("grid", s.adOffline.transform, -300, -100, false, 200);
 		var grid = s.grid;

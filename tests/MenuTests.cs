@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// One test a job of the menus and side screens (jobs 9 to 14): the complete screen, master mode,
+/// One test a job of the menus and side screens: the complete screen, master mode,
 /// the side menu, rocket skins and removing ads, the leaderboard, privacy consent.
 /// </summary>
 public class MenuTests

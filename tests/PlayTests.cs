@@ -7,12 +7,12 @@ using Xunit;
 using Object = UnityEngine.Object;
 
 /// <summary>
-/// One test a job of the play loop (JOBS.md 1 to 8) on the start's scene, played through its
+/// One test a job of the play loop on the start's scene, played through its
 /// buttons and commands, and one for the rocket rules that firing rests on.
 /// </summary>
 public class PlayTests
 {
-	// 1: a later launch shows the saved top score and skin, and plays from the saved level.
+	// a later launch shows the saved top score and skin, and plays from the saved level.
 	[Fact]
 	public void LaunchShowsTopScoreAndSkinAndLoadsTheSavedLevel ()
 	{
@@ -33,7 +33,7 @@ public class PlayTests
 		Assert.Empty (EngineLoop.exceptions);
 	}
 
-	// 2: letters on the path, rockets circling it, "01" and a running clock.
+	// letters on the path, rockets circling it, "01" and a running clock.
 	[Fact]
 	public void TapToPlaySetsLettersAroundThePathAndRocketsCircleIt ()
 	{
@@ -64,7 +64,7 @@ public class PlayTests
 		Assert.Empty (EngineLoop.exceptions);
 	}
 
-	// 3: a hit takes the letter and explodes it; a miss flies off; either way the next rocket comes.
+	// a hit takes the letter and explodes it; a miss flies off; either way the next rocket comes.
 	[Fact]
 	public void FiringHitsAnAimedLetterAndAMissLeavesTheView ()
 	{
@@ -90,7 +90,7 @@ public class PlayTests
 		Assert.Empty (EngineLoop.exceptions);
 	}
 
-	// 3, rules: a double rocket fans its two parts out back to back from where it fired, and once
+	// rules: a double rocket fans its two parts out back to back from where it fired, and once
 	// every rocket has flown they all come back to the path.
 	[Fact]
 	public void DoubleRocketFansOutAndFlownRocketsComeBack ()
@@ -115,7 +115,7 @@ public class PlayTests
 		Assert.Empty (EngineLoop.exceptions);
 	}
 
-	// 4: the word shows on the level-up screen, vanishes letter by letter, then the next word plays.
+	// the word shows on the level-up screen, vanishes letter by letter, then the next word plays.
 	[Fact]
 	public void ClearingALevelShowsTheWordAndBeginsTheNext ()
 	{
@@ -139,7 +139,7 @@ public class PlayTests
 		Assert.Empty (EngineLoop.exceptions);
 	}
 
-	// 5: "time up", then "Level N" with a feedback line; a level past the best shows "New best!".
+	// "time up", then "Level N" with a feedback line; a level past the best shows "New best!".
 	[Fact]
 	public void RunningOutOfTimeShowsTheScoreScreen ()
 	{
@@ -170,7 +170,7 @@ public class PlayTests
 		Assert.Empty (EngineLoop.exceptions);
 	}
 
-	// 6: restart plays the level again; the levelBetweenAd-th (5th) failure shows the ads first.
+	// restart plays the level again; the levelBetweenAd-th (5th) failure shows the ads first.
 	[Fact]
 	public void RestartPlaysTheLevelAgainWithAnAdEveryFifthFailure ()
 	{
@@ -189,7 +189,7 @@ public class PlayTests
 		Assert.Empty (EngineLoop.exceptions);
 	}
 
-	// 7: with a video loaded, Continue shows; watching it begins the same level again.
+	// with a video loaded, Continue shows; watching it begins the same level again.
 	[Fact]
 	public void ContinueWithARewardedVideoBeginsTheSameLevel ()
 	{
@@ -207,7 +207,7 @@ public class PlayTests
 		Assert.Empty (EngineLoop.exceptions);
 	}
 
-	// 8: pause holds the clock and rockets (button or losing focus), resume runs them, restart replays.
+	// pause holds the clock and rockets (button or losing focus), resume runs them, restart replays.
 	[Fact]
 	public void PauseHoldsPlayResumeRunsItAndRestartReplaysTheLevel ()
 	{
@@ -262,7 +262,7 @@ public class PlayTests
 	static IEnumerable<string> FeedbackTerms ()
 	{
 		var keys = new List<string> { "ads", "save" };
-		for (int bucket = 0; bucket <= 5; bucket++)
+		for (int bucket = 0; bucket <= MasterIndexUtil.lastIndex; bucket++)
 			for (int phrase = 0; phrase < 5; phrase++)
 				keys.Add (bucket + "_" + phrase);
 		return keys.Select (k => I2.Loc.LocalizationManager.GetTermTranslation ("score_feedback_" + k));

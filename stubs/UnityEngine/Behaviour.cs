@@ -38,19 +38,19 @@ namespace UnityEngine
 		internal void Advance()
 		{
 			if (done) return;
-			object y;
+			object yielded;
 			try
 			{
 				if (!routine.MoveNext()) { Finish(); return; }
-				y = routine.Current;
+				yielded = routine.Current;
 			}
 			catch (Exception e) { Messages.Report(e); Finish(); return; }
 			frame = Time.frameCount; fixedStep = World.fixedSteps;
 			other = null;
-			if (y is WaitForSeconds ws) { wait = Wait.Seconds; until = Time.timeD + ws.seconds; }
-			else if (y is WaitForFixedUpdate) wait = Wait.Fixed;
-			else if (y is Coroutine co) WaitOn(co);
-			else if (y is IEnumerator ie) WaitOn(owner.Begin(ie, true));
+			if (yielded is WaitForSeconds ws) { wait = Wait.Seconds; until = Time.timeD + ws.seconds; }
+			else if (yielded is WaitForFixedUpdate) wait = Wait.Fixed;
+			else if (yielded is Coroutine co) WaitOn(co);
+			else if (yielded is IEnumerator ie) WaitOn(owner.Begin(ie, true));
 			else wait = Wait.Frame;
 		}
 		void WaitOn(Coroutine co)
@@ -80,8 +80,7 @@ namespace UnityEngine
 		internal void Sync()
 		{
 			if (destroyed || gameObject == null || !gameObject.InScene) return;
-			bool act = gameObject.activeInHierarchy;
-			if (act && !awoken)
+			if (gameObject.activeInHierarchy && !awoken)
 			{
 				awoken = true;
 				Messages.Call(this, "Awake");

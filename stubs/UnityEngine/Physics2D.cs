@@ -69,9 +69,9 @@ namespace UnityEngine
 			foreach (var c in World.colliders.ToArray())
 			{
 				if (c.destroyed || !c.enabled || !c.gameObject.InScene || !c.gameObject.activeInHierarchy) continue;
-				float a, b, d, e;
-				c.Bounds(out a, out b, out d, out e);
-				cols.Add(c); bodies.Add(c.attachedRigidbody); boxes.Add(new[] { a, b, d, e });
+				float minX, minY, maxX, maxY;
+				c.Bounds(out minX, out minY, out maxX, out maxY);
+				cols.Add(c); bodies.Add(c.attachedRigidbody); boxes.Add(new[] { minX, minY, maxX, maxY });
 			}
 			var now = new HashSet<long>();
 			var enters = new List<int[]>();
